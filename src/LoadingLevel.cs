@@ -1,0 +1,70 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class LoadingLevel : MonoBehaviour 
+{
+	static Dictionary<string, int> dk;
+	
+	void Start()
+	{
+		StartCoroutine(wait());
+	}
+	
+	IEnumerator wait()
+	{
+		// Waits for the scene's main camera named "Camera Main" before starting the fades.
+		while(Camera.main == null || Camera.main.name != "Camera Main")
+		{
+			yield return null;
+		}
+		
+		setup();
+		
+	}
+	
+	void setup()
+	{
+		GameObject[] objs = (GameObject[])GameObject.FindGameObjectsWithTag("TMPLoad");
+		
+		foreach(GameObject obj in objs)
+		{
+			switch(obj.name)
+			{
+				case "img":
+				case "img hero":
+				// Images fade at once over 1s. The background waits 1s, then fades 1s and finishes
+				// at 2s. The object is destroyed at 2.1s, after both fades. The delays use real
+				// time, so Time.timeScale doesn't hold them.
+				StartCoroutine(waitForFade(obj,0.0f, 1.0f));
+				break;
+				
+				case "BackgroundLoading":
+					StartCoroutine(waitForFade(obj, 1.0f, 1.0f));
+				break;
+			}
+		}
+		
+		StartCoroutine(waitToDestroy(2.1f));
+	}
+	
+	IEnumerator waitForFade(GameObject obj, float delay, float time)
+	{
+		float timeStamp = Time.realtimeSinceStartup;
+		while(Time.realtimeSinceStartup < timeStamp + delay)
+		{
+			yield return null;
+		}
+		
+		// Fades to fully transparent black.
+		Color color = new Color(0,0,0,0);
+		iTween.ColorTo(obj, color, time);
+	}
+	
+	IEnumerator waitToDestroy(float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		Destroy(gameObject);
+	}
+	
+}
