@@ -37,7 +37,7 @@ public class FlowerPickup : MonoBehaviour
 		if( picked )
 			return;
 		
-		ScoreManager.Instance.AddScore( this.transform.position, isSpecial ? ScoreManager.PointType.BigFlower : ScoreManager.PointType.Flower, 0, 1f, 0.6f );
+		ScoreManager.Instance.AddScore( this.transform.position, isSpecial ? ScoreManager.PointType.SpecialFlower : ScoreManager.PointType.NormalFlower, 0, 1f, 0.6f );
 		// Without a manager, picked stays false. The collider is still disabled below, so no
 		// second trigger comes before Restart.
 		if( flowerManager != null )

@@ -51,7 +51,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 			}
 			list.scrollList.prefabItems = items;
 		}
-		else if (PublishVersion.appType == PublishVersion.VERSION.FULL)
+		else if (PublishVersion.appType == PublishVersion.VERSION.GAME)
 		{
 			PrefabListItem[] items = new PrefabListItem[5];
 			int j= 0;
@@ -327,7 +327,7 @@ public class WorldMenu : MonoBehaviour, IPageable
         Debug.Log("GameSave.Instance.SelectedWorld.Name: " + GameSave.Instance.SelectedWorld.Name);
 
         // Full builds find the entry by world name. Free builds map names to fixed positions.
-        if (PublishVersion.appType == PublishVersion.VERSION.FULL)
+        if (PublishVersion.appType == PublishVersion.VERSION.GAME)
         {
             // Every list item must be a UIListButton for this loop's cast.
             foreach (UIListButton item in list.Items)

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Drives the level state machine. It sits on the object with CameraPanorama and Play: the level
+/// starts with the panorama tour, which switches to Play when it is done.
+/// </summary>
+public class GameComponent : MonoBehaviour, IGame
+{
+	private readonly StateMachine _stateMachine = new StateMachine();
+	
+	public StateMachine stateMachine
+	{
+		get { return _stateMachine; }
+	}
+	
+	void Start()
+	{
+		_stateMachine.SetState(GetComponent<CameraPanorama>());
+	}
+	
+	void Update()
+	{
+		_stateMachine.Update();
+	}
+	
+	void FixedUpdate()
+	{
+		_stateMachine.FixedUpdate();
+	}
+	
+	/// <summary>
+	/// Back to Play after a replay; the panorama is not run again.
+	/// </summary>
+	public void Restart()
+	{
+		_stateMachine.SetState(GetComponent<Play>());
+	}
+}

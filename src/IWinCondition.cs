@@ -1,0 +1,5 @@
+public interface IWinCondition
+{
+	bool CheckWin();
+	bool CheckLoss();
+}
