@@ -41,7 +41,9 @@ namespace UnityEngine
                 enabledFlag = value;
                 if (!value) Halt();
                 var mb = this as MonoBehaviour;
-                if (mb != null && mb.awoken && !destroyed && !go.isAsset && go.activeInHierarchy) Engine.Send(mb, value ? "OnEnable" : "OnDisable");
+                if (mb == null) return;
+                if (!value) Engine.Disable(mb);
+                else if (mb.awoken && !destroyed && !go.isAsset && go.activeInHierarchy) Engine.Enable(mb);
             }
         }
 

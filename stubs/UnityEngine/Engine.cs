@@ -145,8 +145,12 @@ namespace UnityEngine
             mb.awoken = true;
             pendingStart.Add(mb);
             Send(mb, "Awake");
-            if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnEnable");
+            if (mb.enabledFlag && !mb.destroyed && mb.gameObject.activeInHierarchy) Enable(mb);
         }
+
+        // OnEnable/OnDisable in pairs, as Unity sends them.
+        internal static void Enable(MonoBehaviour mb) { if (!mb.live) { mb.live = true; Send(mb, "OnEnable"); } }
+        internal static void Disable(MonoBehaviour mb) { if (mb.live) { mb.live = false; Send(mb, "OnDisable"); } }
 
         // An object's activeInHierarchy changed: Awake/OnEnable or OnDisable down the tree.
         internal static void ActiveChanged(GameObject g, bool on)
@@ -160,11 +164,11 @@ namespace UnityEngine
                 if (on)
                 {
                     if (!mb.awoken) { if (quiet == 0) AwakeOne(mb); }
-                    else if (mb.enabledFlag) Send(mb, "OnEnable");
+                    else if (mb.enabledFlag) Enable(mb);
                 }
                 else
                 {
-                    if (mb.awoken && mb.enabledFlag) Send(mb, "OnDisable");
+                    Disable(mb);
                     StopRoutines(mb, null);
                 }
             }

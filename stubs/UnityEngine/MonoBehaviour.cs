@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken, started;
+        [NonSerialized] internal bool awoken, started, live;
 
         // The first segment runs at once; the rest is resumed by the engine's frames.
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }

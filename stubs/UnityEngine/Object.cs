@@ -70,7 +70,7 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb != null && mb.awoken && !c.gameObject.isAsset)
             {
-                if (mb.enabledFlag && c.gameObject.activeInHierarchy) Engine.Send(mb, "OnDisable");
+                Engine.Disable(mb);
                 Engine.Send(mb, "OnDestroy");
             }
             if (mb != null) Engine.StopRoutines(mb, null);
@@ -126,7 +126,7 @@ namespace UnityEngine
             var t = root.transform;
             t.localPosition = pos ?? src.transform.position;
             t.localRotation = rot ?? src.transform.rotation;
-            if (Engine.quiet == 0 && !root.isAsset) Engine.AwakeAll(Tree(root));
+            if (Engine.quiet == 0 && !root.isAsset) Engine.AwakeAll(Tree(root).ToList());
             return srcComp != null ? map[srcComp] : root;
         }
 
