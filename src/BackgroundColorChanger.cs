@@ -19,6 +19,8 @@ public class BackgroundColorChanger : MonoBehaviour
 	public static Color IndustryColor = new Color(0.55f, 0.50f, 0.46f, 1f);
 	public static Color InGameLooseColor = new Color(0.35f, 0.12f, 0.12f, 1f);
 
+	private Camera cam;
+
 	public static Color GetColorByScreen(BackgroundColor screen)
 	{
 		switch (screen)
@@ -54,8 +56,6 @@ public class BackgroundColorChanger : MonoBehaviour
 			changer.StartCoroutine(changer.Fade(color, seconds));
 		}
 	}
-
-	private Camera cam;
 
 	private static BackgroundColorChanger GetChanger()
 	{
