@@ -113,7 +113,7 @@ public static class Program
 		for (int i = 0; i <= 10; i++)
 		{
 			Vector2 delta = i == 0 ? Vector2.zero : new Vector2(0, dy / 10);
-			at += delta;
+			at = new Vector2(at.x + delta.x, at.y + delta.y);
 			Engine.SetTouches(new Touch { position = at, deltaPosition = delta, phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
 			Frames(1);
 		}
