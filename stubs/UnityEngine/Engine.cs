@@ -49,6 +49,7 @@ namespace UnityEngine
 
         public static void Collide(GameObject a, GameObject b)
         {
+            if ((a.collider != null && !a.collider.enabled) || (b.collider != null && !b.collider.enabled)) return;
             Vector3 mid = (a.transform.position + b.transform.position) * 0.5f;
             Vector3 va = a.rigidbody != null ? a.rigidbody.velocity : Vector3.zero, vb = b.rigidbody != null ? b.rigidbody.velocity : Vector3.zero;
             var ca = new Collision(b, mid, (a.transform.position - b.transform.position).normalized, va - vb);
@@ -59,6 +60,7 @@ namespace UnityEngine
 
         public static void Trigger(string message, Collider trigger, Collider other)
         {
+            if (!trigger.enabled || !other.enabled) return;
             if (Alive(trigger.gameObject)) trigger.gameObject.SendMessage(message, other);
             if (Alive(other.gameObject)) other.gameObject.SendMessage(message, trigger);
         }

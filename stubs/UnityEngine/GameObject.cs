@@ -70,6 +70,7 @@ namespace UnityEngine
             c.go = this;
             comps.Add(c);
             var mb = c as MonoBehaviour;
+            if (mb != null) InitSerialized(mb, 0);
             if (mb != null && Engine.quiet == 0 && !isAsset && activeInHierarchy) Engine.AwakeOne(mb);
             return c;
         }

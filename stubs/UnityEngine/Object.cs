@@ -169,6 +169,19 @@ namespace UnityEngine
             return o != null && map.TryGetValue(o, out c) ? c : v;
         }
 
+        // Unity's serializer gives a new script empty lists, arrays and [Serializable] objects for its null serialized fields.
+        internal static void InitSerialized(object o, int depth)
+        {
+            if (depth > 6) return;
+            for (var t = o.GetType(); t != null && t != typeof(Object) && t.Namespace != "UnityEngine"; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!Serialized(f) || f.GetValue(o) != null || f.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                    if (f.FieldType.IsArray) f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (!f.FieldType.IsValueType && f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) { var v = Activator.CreateInstance(f.FieldType, true); f.SetValue(o, v); if (!(v is IList)) InitSerialized(v, depth + 1); }
+                }
+        }
+
         static bool Serialized(FieldInfo f)
         {
             return !f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && SerializableType(f.FieldType, true);
