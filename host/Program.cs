@@ -138,7 +138,7 @@ public static class Program
 
 	static void Press(string name)
 	{
-		List<IUIObject> found = Controls().Where(c => c.name == name).ToList();
+		List<IUIObject> found = Controls().Where(c => c.name == name || c.name == name + "(Clone)").ToList();
 		if (found.Count == 0)
 		{
 			Console.WriteLine("no control to press: " + name);
@@ -152,7 +152,7 @@ public static class Program
 
 	public static GameObject Find(string name)
 	{
-		return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+		return Engine.Objects.FirstOrDefault(g => g.activeInHierarchy && (g.name == name || g.name == name + "(Clone)"));
 	}
 
 	static void Contact(string[] w)
@@ -189,6 +189,6 @@ public static class Program
 			if (t != null && g.renderer.enabled && !string.IsNullOrEmpty(t.Text))
 				Console.WriteLine("text " + g.name + ": " + t.Text.Replace("\n", " / "));
 		}
-		Console.WriteLine("controls: " + string.Join(", ", Controls().Select(c => c.name).Distinct()));
+		Console.WriteLine("controls: " + string.Join(", ", Controls().Select(c => c.name.Replace("(Clone)", "")).Distinct()));
 	}
 }
