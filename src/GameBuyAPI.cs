@@ -346,6 +346,7 @@ public class GameBuyAPI : MonoBehaviour
 	void StorePurchaseFailed (string error)
 	{
 		Debug.Log ("#Store: buy failed " + error);
+		_isStoreProgressActivated = false;
 		
 		StoreClearEvents ();
 		EtceteraAndroid.hideProgressDialog ();

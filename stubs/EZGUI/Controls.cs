@@ -45,7 +45,7 @@ public class UIButton : SpriteRoot, IUIObject
     }
 
     public void SetControlState(CONTROL_STATE s) { controlState = s; }
-    public void AddInputDelegate(EZInputDelegate del) { inputDelegate += del; }
+    public void AddInputDelegate(EZInputDelegate del) { inputDelegate -= del; inputDelegate += del; }
 
     /// <summary>Does nothing while the control or the behaviour is disabled. Otherwise calls the input
     /// delegates with a TAP, plays soundOnClick and invokes methodToInvoke on scriptWithMethodToInvoke.</summary>
