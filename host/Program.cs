@@ -28,6 +28,7 @@ public static class Program
 	public static void Start(string prefsFile)
 	{
 		Engine.Reset();
+		inside.Clear();
 		Screen.SetResolution(960, 640, true);
 		Layers.Register();
 		Engine.PlayerPrefsFile = prefsFile;
@@ -36,10 +37,17 @@ public static class Program
 		Frames(1);
 	}
 
+	static readonly List<Collider[]> inside = new List<Collider[]>();
+
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++)
+		{
+			inside.RemoveAll(p => p[0] == null || p[1] == null);
+			foreach (Collider[] p in inside.ToArray())
+				Engine.Trigger("OnTriggerStay", p[0], p[1]);
 			Engine.Frame(FrameTime);
+		}
 	}
 
 	/// <summary>Runs one typed command; false on quit.</summary>
@@ -129,7 +137,8 @@ public static class Program
 			foreach (IUIObject c in go.GetComponents<MonoBehaviour>().OfType<IUIObject>())
 			{
 				Renderer r = go.renderer;
-				if (c.controlIsEnabled && ((Behaviour)c).enabled && (r == null || r.enabled))
+				Collider touchArea = go.collider;
+				if (c.controlIsEnabled && ((Behaviour)c).enabled && (r == null || r.enabled) && (touchArea == null || touchArea.enabled))
 					list.Add(c);
 			}
 		}
@@ -139,6 +148,13 @@ public static class Program
 	static void Press(string name)
 	{
 		List<IUIObject> found = Controls().Where(c => c.name == name || c.name == name + "(Clone)").ToList();
+		int space = name.LastIndexOf(' '), n;
+		if (found.Count == 0 && space > 0 && int.TryParse(name.Substring(space + 1), out n))
+		{
+			// "NAME N": the Nth control of that name, in scene order (e.g. "Level 3" in the level grid).
+			List<IUIObject> same = Controls().Where(c => c.name == name.Substring(0, space)).ToList();
+			if (n >= 1 && n <= same.Count) found.Add(same[n - 1]);
+		}
 		if (found.Count == 0)
 		{
 			Console.WriteLine("no control to press: " + name);
@@ -157,10 +173,16 @@ public static class Program
 
 	static void Contact(string[] w)
 	{
-		GameObject a = w.Length > 1 ? Find(w[1]) : null, b = w.Length > 2 ? Find(w[2]) : null;
+		// Names may have spaces ("hit Pebble 1 King 1 Body"): the first split where both names are found.
+		GameObject a = null, b = null;
+		for (int i = 2; i < w.Length && (a == null || b == null); i++)
+		{
+			a = Find(string.Join(" ", w, 1, i - 1));
+			b = Find(string.Join(" ", w, i, w.Length - i));
+		}
 		if (a == null || b == null)
 		{
-			Console.WriteLine("no object: " + (a == null ? (w.Length > 1 ? w[1] : "") : w[2]));
+			Console.WriteLine("no object: " + string.Join(" ", w.Skip(1)));
 			return;
 		}
 		Collider ca = a.collider, cb = b.collider;
@@ -172,7 +194,11 @@ public static class Program
 		{
 			bool aIsTrigger = ca.isTrigger || !cb.isTrigger;
 			string message = w[0] == "exit" ? "OnTriggerExit" : "OnTriggerEnter";
-			Engine.Trigger(message, aIsTrigger ? ca : cb, aIsTrigger ? cb : ca);
+			Collider trigger = aIsTrigger ? ca : cb, other = aIsTrigger ? cb : ca;
+			// Inside a trigger until "exit": OnTriggerStay every frame meanwhile, as the physics engine sends it.
+			inside.RemoveAll(p => p[0] == trigger && p[1] == other);
+			if (w[0] != "exit") inside.Add(new[] { trigger, other });
+			Engine.Trigger(message, trigger, other);
 		}
 		Frames(1);
 	}
@@ -186,9 +212,13 @@ public static class Program
 		foreach (GameObject g in objects)
 		{
 			SpriteText t = g.GetComponent<SpriteText>();
-			if (t != null && g.renderer.enabled && !string.IsNullOrEmpty(t.Text))
+			if (t != null && g.renderer.enabled && g.transform.lossyScale.x != 0f && !string.IsNullOrEmpty(t.Text))
 				Console.WriteLine("text " + g.name + ": " + t.Text.Replace("\n", " / "));
 		}
+		// What flies across the screen (launched pebbles, shards, blown-off parts), where a player would see it.
+		var moving = objects.Where(g => g.rigidbody != null && !g.rigidbody.isKinematic && g.rigidbody.velocity.sqrMagnitude > 0.01f && g.renderer != null && g.renderer.isVisible).ToList();
+		if (moving.Count > 0)
+			Console.WriteLine("moving: " + string.Join(", ", moving.Select(g => string.Format(CultureInfo.InvariantCulture, "{0} ({1:0},{2:0})", g.name.Replace("(Clone)", ""), g.transform.position.x, g.transform.position.y))));
 		Console.WriteLine("controls: " + string.Join(", ", Controls().Select(c => c.name.Replace("(Clone)", "")).Distinct()));
 	}
 }
