@@ -90,13 +90,14 @@ static class LevelScene
 		{
 			bool isSpecial = i >= normal;
 			string name = isSpecial ? "Special flower " + (i - normal + 1) : "Flower " + (i + 1);
-			GameObject flower = Obj(name, level, (-30 + i % 5 * 12) * s, (-12 + i / 5 * 14) * s, -2);
+			Vector3 at = new Vector3((-30 + i % 5 * 12) * s, (-12 + i / 5 * 24) * s, -2);
+			GameObject flower = Obj(name, level, at.x, at.y, at.z);
 			Add<SphereCollider>(flower, c => { c.radius = 1.5f; c.isTrigger = true; });
 			Sprite(flower, isSpecial ? "Special:4:loop" : "Flower:4:loop");
 			Add<FlowerPickup>(flower, f => { f.isSpecial = isSpecial; f.pickupSound = Clip("Flower pickup"); });
 			var move = (MonsterMoveType)(i % 3);
 			if (move == MonsterMoveType.Walk)
-				Path(flower, name, new Vector3(-4, 0), new Vector3(4, 0));
+				Path(flower, name, at + new Vector3(-4, 0), at + new Vector3(4, 0));
 			Add<FlowerMoveState>(flower, f => { f.moveType = move; f.moveSpeedModifier = 5f; });
 		}
 		AddProp(level, "Speed flower", s);
@@ -275,7 +276,8 @@ static class LevelScene
 				go.transform.localPosition = new Vector3(16 * s, -16 * s, -1);
 				Add<SphereCollider>(go, c => { c.radius = 2f; c.isTrigger = true; });
 				Sprite(go, "Bloom:4:loop");
-				Add<SpeedFlower>(go, f => f.boostSound = Clip("Boost"));
+				SpeedFlower speed = level.GetComponent<Level>().type == LevelType.FunPark ? Add<SpeedFlowerVariate>(go) : Add<SpeedFlower>(go);
+				speed.boostSound = Clip("Boost");
 				break;
 			case "Pipes":
 				Sprite(go, "Pipes");
@@ -320,7 +322,6 @@ static class LevelScene
 		Label(Method(PanelButton("Continue", pause, 0, 4, "InGame"), hud, "OnContinue"), "PAUSE_CONTINUE");
 		Label(Method(PanelButton("Replay", pause, 0, 2, "InGame"), hud, "OnReplay"), "PAUSE_REPLAY");
 		Label(Button<UIButton>("Levels", pause, 0, 0, hud, park ? "OnLevelSelectorFunPark" : "OnLevelSelector"), "PAUSE_LEVELS");
-		if (!park) Label(Button<UIButton>("Next level", pause, 0, -2, hud, "OnNextLevel"), "WIN_NEXT");
 		Add<TutorialText>(Text("Tutorial", pause, 0, -6).gameObject);
 		Social(pause, hud);
 
@@ -341,8 +342,8 @@ static class LevelScene
 		screen.scoreText = Text("Win score", win, 0, 3);
 		screen.totalScoreLabel = Text("Highscore label", win, -6, 1);
 		screen.highscore = Text("Highscore", win, 0, 1);
-		screen.imageMedal = Hidden(Sprite(Obj("Medal", win, 6, 5), "Medal"));
-		screen.imageHighscore = Hidden(Sprite(Obj("New highscore", win, 6, 1), "Highscore:2"));
+		screen.imageMedal = Shown(Sprite(Obj("Medal", win, 6, 5), "Medal"), "MEDAL");
+		screen.imageHighscore = Shown(Sprite(Obj("New highscore", win, 6, 1), "Highscore:2"), "NEW HIGHSCORE");
 		screen.starEmitter = Add<ParticleEmitter>(Obj("Stars", win));
 		screen.starEmitterSmall = Add<ParticleEmitter>(Obj("Small stars", win));
 		screen.hideOnHighscorePebble1 = Sprite(Obj("Pebble art 1", win, -8, -8), "Pebble");
@@ -443,13 +444,13 @@ static class LevelScene
 		});
 	}
 
-	/// <summary>The share button (LikeButton: taps open its Facebook and Twitter buttons) and the rate button.</summary>
+	/// <summary>The share button (opens the LikeButton menu of Facebook and Twitter buttons) and the rate button.</summary>
 	static void Social(GameObject panel, HUD hud)
 	{
-		GameObject share = Button<UIButton>("Share", panel, 10, -8).gameObject;
-		Method(share.GetComponent<UIButton>(), Add<LikeButton>(share), "OnClicked");
-		Button<UIButton>("Facebook", share, 2, 0, hud, "LikeFacebook");
-		Button<UIButton>("Twitter", share, 4, 0, hud, "LikeTwitter");
+		GameObject menu = Obj("Share menu", panel, 12, -6);
+		Button<UIButton>("Facebook", menu, 0, 0, hud, "LikeFacebook");
+		Button<UIButton>("Twitter", menu, 2, 0, hud, "LikeTwitter");
+		Button<UIButton>("Share", panel, 10, -8, Add<LikeButton>(menu), "OnClicked");
 		Label(Button<UIButton>("Rate", panel, 6, -8, hud, "RateThisApp"), "MENU_RATE");
 	}
 
@@ -477,9 +478,11 @@ static class LevelScene
 		return button;
 	}
 
-	static PackedSprite Hidden(PackedSprite sprite)
+	/// <summary>Art hidden at start; its placeholder shows a caption (sharing the sprite's renderer) when shown.</summary>
+	static PackedSprite Shown(PackedSprite sprite, string caption)
 	{
 		sprite.hideAtStart = true;
+		Add<SpriteText>(sprite.gameObject, t => t.Text = caption);
 		return sprite;
 	}
 

@@ -215,6 +215,9 @@ public static class Program
 			if (t != null && g.renderer.enabled && g.transform.lossyScale.x != 0f && !string.IsNullOrEmpty(t.Text))
 				Console.WriteLine("text " + g.name + ": " + t.Text.Replace("\n", " / "));
 		}
+		Camera view = Camera.main;
+		if (view != null)
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "view: ({0:0.#},{1:0.#}) size {2:0}", view.transform.position.x, view.transform.position.y, view.orthographicSize));
 		// What flies across the screen (launched pebbles, shards, blown-off parts), where a player would see it.
 		var moving = objects.Where(g => g.rigidbody != null && !g.rigidbody.isKinematic && g.rigidbody.velocity.sqrMagnitude > 0.01f && g.renderer != null && g.renderer.isVisible).ToList();
 		if (moving.Count > 0)

@@ -52,8 +52,21 @@ public class Projectile : MonoBehaviour
 		Hit(collision.gameObject);
 	}
 	
+	/// <summary>
+	/// A part blown off a monster is a trigger, so it reaches bodies and attached parts here: while in
+	/// flight it damages the solid ones it is not told to spare, carrying its chain on.
+	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
+		if(flying && !other.isTrigger && !NoHitObjects.Contains(other.gameObject))
+		{
+			Body body = other.GetComponent<Body>();
+			if(body != null)
+				body.ProjectileHit(damage, transform.position, chain);
+			Attachment attachment = other.GetComponent<Attachment>();
+			if(attachment != null && attachment.type != AttachmentType.Eye)
+				attachment.HitByProjectile(this);
+		}
 		Hit(other.gameObject);
 	}
 	

@@ -53,6 +53,9 @@ namespace UnityEngine
             var p = g.transform.parent;
             if (p != null) p.children.Remove(g.transform);
             g.transform.parentT = null;
+            // OnDisable first, while every component of the tree still exists (a script may touch its renderer).
+            foreach (var x in Tree(g).ToList())
+                foreach (var c in x.comps.ToArray()) if (c is MonoBehaviour mb && mb.awoken && !x.isAsset) Engine.Disable(mb);
             Kill(g);
         }
 
