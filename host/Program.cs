@@ -127,7 +127,7 @@ public static class Program
 		}
 	}
 
-	/// <summary>The controls a player can tap now: active, enabled and not hidden.</summary>
+	/// <summary>The controls a player can tap now: active, enabled, not hidden, and on screen where several share a name.</summary>
 	public static List<IUIObject> Controls()
 	{
 		var list = new List<IUIObject>();
@@ -142,7 +142,8 @@ public static class Program
 					list.Add(c);
 			}
 		}
-		return list;
+		// Where several controls share a name, only those on screen can be tapped.
+		return list.Where(c => list.Count(o => o.name == c.name) == 1 || (c.gameObject.renderer != null && c.gameObject.renderer.isVisible)).ToList();
 	}
 
 	static void Press(string name)
@@ -160,7 +161,7 @@ public static class Program
 			Console.WriteLine("no control to press: " + name);
 			return;
 		}
-		IUIObject target = found.FirstOrDefault(c => c.gameObject.renderer != null && c.gameObject.renderer.isVisible) ?? found[0];
+		IUIObject target = found[0];
 		Console.WriteLine("> press " + name);
 		target.Tap();
 		Frames(1);
