@@ -182,23 +182,16 @@ static class LevelScene
 	static void AddMonster(GameObject level, string name, MonsterType type, int m, float s)
 	{
 		Vector3 at = new Vector3((-24 + m % 4 * 12) * s, (-6 + m / 4 * 9) * s);
-		GameObject go = Obj(name, level, at.x, at.y);
 		var move = (MonsterMoveType)(m % 3);
-		Monster monster = Add<Monster>(go, x => { x.type = type; x.moveType = move; });
-		Add<MonsterMoveState>(go, x =>
-		{
-			x.moveSpeedModifier = move == MonsterMoveType.Walk ? 0.2f : 6f;
-			x.laughSounds.Add(Clip("Monster laugh"));
-			x.talkSounds.Add(Clip("Monster talk"));
-		});
-		Add<MonsterBuilder>(go);
-		GameObject body = Obj(name + " Body", go);
+		// The body and parts are made before the monster object, so their Start (where a part clears its no-hit
+		// list) runs before Monster.Start fills those lists.
+		GameObject body = Obj(name + " Body", level, at.x, at.y);
 		body.layer = Layers.MonsterPart;
 		Add<Rigidbody>(body, b => b.isKinematic = true);
 		Add<SphereCollider>(body, c => c.radius = 2f);
 		Sprite(body, "Idle:4:loop", "Burst:6");
-		monster.body = Add<Body>(body);
-		GameObject parts = Obj(name + " Parts", go);
+		Body monsterBody = Add<Body>(body);
+		GameObject parts = Obj(name + " Parts", level, at.x, at.y);
 		Add<AttachmentHandler>(parts);
 		GameObject eye = Part(parts, name + " Eye", AttachmentType.Eye, 0, 0.8f, "Life:4");
 		GameObject pupil = Obj(name + " Pupil", eye, 0, 0, -0.5f), eyelid = Obj(name + " Eyelid", eye, 0, 0, -0.6f);
@@ -210,10 +203,20 @@ static class LevelScene
 		if (type != MonsterType.Normal)
 			Part(parts, name + " Crown", type == MonsterType.King ? AttachmentType.Crown : AttachmentType.PrinceCrown, 0, 2.5f, "Crown");
 		Part(parts, name + " Horn", AttachmentType.Normal, 1.8f, 1.4f, "Horn");
+		GameObject go = Obj(name, level, at.x, at.y);
+		body.transform.parent = parts.transform.parent = go.transform;
+		Add<MonsterMoveState>(go, x =>
+		{
+			x.moveSpeedModifier = move == MonsterMoveType.Walk ? 0.2f : 6f;
+			x.laughSounds.Add(Clip("Monster laugh"));
+			x.talkSounds.Add(Clip("Monster talk"));
+		});
+		Add<MonsterBuilder>(go);
 		if (move == MonsterMoveType.Walk)
 			Path(go, name, at + new Vector3(-4, 0), at + new Vector3(4, 0));
 		else
 			Path(go, name, at + new Vector3(3, 0), at + new Vector3(0, 2), at + new Vector3(-3, 0), at + new Vector3(0, -2));
+		Add<Monster>(go, x => { x.type = type; x.moveType = move; x.body = monsterBody; });
 	}
 
 	static GameObject Part(GameObject parts, string name, AttachmentType type, float x, float y, params string[] anims)

@@ -63,6 +63,7 @@ public class Body : MonoBehaviour
 		SetHealth();
 		
 		killed = false;
+		collider.isTrigger = false;
 		gameObject.layer = 12;
 	}
 	

@@ -13,12 +13,8 @@ public class GameComponent : MonoBehaviour, IGame
 		get { return _stateMachine; }
 	}
 	
-	/// <summary>
-	/// The tour starts a frame after Start, once Level has handed the camera mover its snapping points.
-	/// </summary>
-	System.Collections.IEnumerator Start()
+	void Start()
 	{
-		yield return null;
 		_stateMachine.SetState(GetComponent<CameraPanorama>());
 	}
 	

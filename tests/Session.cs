@@ -12,8 +12,8 @@ public static class Session
 	/// <summary>The commands that take a fresh game from the splash to the main menu's start panel.</summary>
 	public static readonly string[] ToMenu = { "wait 1.5", "press Continue", "wait 6" };
 
-	/// <summary>Starts a fresh game (PlayerPrefs in memory, or in prefsFile) and runs the commands; returns all that was printed.</summary>
-	public static string Run(string prefsFile, params string[] commands)
+	/// <summary>Starts a fresh game with its PlayerPrefs in prefsFile (null: in memory) and runs the commands; returns all that was printed.</summary>
+	public static string RunOn(string prefsFile, params string[] commands)
 	{
 		Localization.isReady = false;
 		GoogleIAB.TestSetPurchaseAnswer(false);
@@ -21,9 +21,10 @@ public static class Session
 		return Capture(() => { Program.Start(prefsFile); Execute(commands); });
 	}
 
+	/// <summary>Starts a fresh game with its PlayerPrefs in memory and runs the commands; returns all that was printed.</summary>
 	public static string Run(params string[] commands)
 	{
-		return Run(null, commands);
+		return RunOn(null, commands);
 	}
 
 	/// <summary>Runs more commands in the running game; returns what they printed.</summary>
