@@ -20,28 +20,17 @@ public class LevelJobTests : IDisposable
 	/// <summary>A new PlayerPrefs file holding the given ints, as an earlier run left it.</summary>
 	string SaveFile(params (string key, int value)[] keys)
 	{
-		string file = Path.Combine(Path.GetTempPath(), "leveljobtests-" + Guid.NewGuid() + ".prefs");
-		files.Add(file);
-		Session.RunOn(file, "wait 0.1");
-		foreach (var k in keys)
-			PlayerPrefs.SetInt(k.key, k.value);
-		return file;
+		return Session.SaveFile(files, () =>
+		{
+			foreach (var k in keys)
+				PlayerPrefs.SetInt(k.key, k.value);
+		});
 	}
 
 	/// <summary>From the start panel through world select and the level grid into Forest level n, then the commands.</summary>
 	static string[] ToForest(int n, params string[] commands)
 	{
 		return Session.ToMenu.Concat(new[] { "press Play", "wait 1", "press Forest", "wait 1", "press Level " + n }).Concat(commands).ToArray();
-	}
-
-	static string Show()
-	{
-		return Session.More("show");
-	}
-
-	static List<string> Controls()
-	{
-		return Program.Controls().Select(c => c.name.Replace("(Clone)", "")).ToList();
 	}
 
 	static IState State()
@@ -65,11 +54,6 @@ public class LevelJobTests : IDisposable
 		return go != null && go.renderer.enabled;
 	}
 
-	static string Panel()
-	{
-		return Show().Split('\n').First(l => l.StartsWith("panels:")).Substring(7).Trim();
-	}
-
 	/// <summary>Plays on a tenth of a second at a time until done holds, for at most the given seconds; returns what was printed.</summary>
 	static string Until(Func<bool> done, float seconds)
 	{
@@ -87,7 +71,7 @@ public class LevelJobTests : IDisposable
 	{
 		Session.Run("load Forest_4", "wait 1");  // one prince, three normal monsters, four pebbles
 		Assert.IsType<CameraPanorama>(State());
-		Assert.Empty(Controls());
+		Assert.Empty(Session.Controls());
 		Assert.Equal(new[] { 30f, 33f, 35f, 37f }, Enumerable.Range(1, 4).Select(i => (float)Math.Round(At("Pebble " + i).x, 3)));
 		Assert.All(Enumerable.Range(1, 4), i => Assert.Equal(At("Pebble 1").y, At("Pebble " + i).y));
 
@@ -121,10 +105,10 @@ public class LevelJobTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Forest_1_haveMedal"));
 		Assert.Equal(2, PlayerPrefs.GetInt("lvl_Forest_1_noeNormalCompleted"));
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Forest_2_isUnlocked"));
-		Assert.Contains("text Score popup(Clone): 5,000", Show());
+		Assert.Contains("text Score popup(Clone): 5,000", Session.Show());
 
-		Until(() => Panel() == "Win", 4);
-		string shown = Show();
+		Until(() => Session.Panels() == "Win", 4);
+		string shown = Session.Show();
 		Assert.Contains("text Kills: 0", shown);
 		Assert.Contains("text Win score: 0", shown);
 		shown = Session.More("wait 2.5", "show");
@@ -133,7 +117,7 @@ public class LevelJobTests : IDisposable
 		Assert.Contains("text Highscore: 50,000", shown);
 		Assert.True(Visible("Medal"));
 		Assert.True(Visible("New highscore"));
-		Assert.DoesNotContain("Go to fun park", Controls());  // no ticket taken
+		Assert.DoesNotContain("Go to fun park", Session.Controls());  // no ticket taken
 
 		Session.More("press Next level", "wait 1");
 		Assert.Equal("Forest_2", Application.loadedLevelName);
@@ -145,18 +129,18 @@ public class LevelJobTests : IDisposable
 		string file = SaveFile(("lvl_Forest_4_isUnlocked", 1));
 		string output = Session.RunOn(file, ToForest(4, "wait 2.5", "press Launch", "wait 1", "press Launch", "wait 0.1",
 			"hit Pebble 1 Pebble 2", "wait 1", "press Launch", "wait 1", "press Launch", "wait 0.1", "hit Pebble 3 Pebble 4"));
-		output += Until(() => Panel() == "Loose", 6);
+		output += Until(() => Session.Panels() == "Loose", 6);
 		Assert.Contains("GA page: Full/Android/en/Play/Forest_4/Loose", output);
 		Assert.Contains("GA event: Full/Android/en/Play/Forest_4/ingame/loose/Forest_4/0", output);
-		string shown = Show();
+		string shown = Session.Show();
 		Assert.Contains("text Next locked: Finish this level to open the next one", shown);
-		Assert.DoesNotContain("Next level", Controls());
+		Assert.DoesNotContain("Next level", Session.Controls());
 
 		GoogleIAB.TestSetPurchaseAnswer(true);
 		Session.More("press Unlock all levels");
-		Assert.DoesNotContain("text Next locked", Show());  // neither layout while the store works
-		Assert.DoesNotContain("Next level", Controls());
-		Until(() => !Controls().Contains("Unlock all levels"), 6);
+		Assert.DoesNotContain("text Next locked", Session.Show());  // neither layout while the store works
+		Assert.DoesNotContain("Next level", Session.Controls());
+		Until(() => !Session.Controls().Contains("Unlock all levels"), 6);
 		GoogleIAB.TestSetPurchaseAnswer(false);
 		Session.More("press Next level", "wait 1");
 		Assert.Equal("Forest_5", Application.loadedLevelName);
@@ -166,18 +150,18 @@ public class LevelJobTests : IDisposable
 	public void Hud_PausesContinuesReplaysAndGoesBackToLevelSelect()
 	{
 		Session.Run(ToForest(1, "wait 3", "touch", "wait 0.5", "press Pause", "key LeftArrow"));
-		Assert.Equal("Pause", Panel());
+		Assert.Equal("Pause", Session.Panels());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Body("Pebble 1").isKinematic);  // no launch while paused
 		Session.More("press Continue");
-		Assert.Equal("InGame", Panel());
+		Assert.Equal("InGame", Session.Panels());
 		Assert.Equal(1f, Time.timeScale);
 
 		Session.More("press Launch", "wait 0.1", "hit Pebble 1 Monster 1 Body", "wait 0.5", "press Pause");
 		string output = Session.More("press Replay", "wait 0.5");
 		Assert.Contains("GA page: Full/Android/en/Play/Forest_1/Retry/1", output);
-		Assert.Equal("InGame", Panel());
-		Assert.Contains("text Score: 0", Show());
+		Assert.Equal("InGame", Session.Panels());
+		Assert.Contains("text Score: 0", Session.Show());
 		Assert.False(Program.Find("Monster 1").GetComponent<Monster>().isKilled);
 		Assert.NotNull(Program.Find("Monster 1 Horn").GetComponent<Attachment>().transform.parent);
 		Assert.Equal(30f, At("Pebble 1").x, 2);
@@ -186,7 +170,7 @@ public class LevelJobTests : IDisposable
 
 		Session.More("press Pause", "press Levels", "wait 1");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Equal("Level", Panel());
+		Assert.Equal("Level", Session.Panels());
 	}
 
 	[Fact]
@@ -196,18 +180,18 @@ public class LevelJobTests : IDisposable
 		Assert.Contains("GA page: Full/Android/en/Play/TicketPickup/1", output);
 		Assert.Equal(1, PlayerPrefs.GetInt("Tickets_1_Unlocked"));
 		Assert.False(Visible("Ticket"));
-		Assert.Equal("FlowerFound", Panel());
+		Assert.Equal("FlowerFound", Session.Panels());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Visible("Tap to continue"));
 		Session.More("touch", "wait 0.6");
-		Assert.Equal("FlowerFound", Panel());  // a tap counts once the prompt shows
+		Assert.Equal("FlowerFound", Session.Panels());  // a tap counts once the prompt shows
 		Assert.True(Visible("Tap to continue"));
 		Session.More("touch");
-		Assert.Equal("InGame", Panel());
+		Assert.Equal("InGame", Session.Panels());
 		Assert.Equal(1f, Time.timeScale);
 
 		Session.More("hit Pebble 1 Prince 1 Body");
-		Until(() => Panel() == "Win", 18);
+		Until(() => Session.Panels() == "Win", 18);
 		Session.More("press Go to fun park", "wait 1");
 		Assert.Equal("funpark_1", Application.loadedLevelName);
 	}
@@ -230,15 +214,15 @@ public class LevelJobTests : IDisposable
 		Assert.Equal(21000, TicketVO.Score(1));
 		Assert.Equal(2, TicketVO.NumPickedUp(1));
 		Assert.Equal(1, TicketVO.NumSpecialPickedUp(1));
-		Until(() => Show().Contains("text Win score: 21,000"), 3);
-		Assert.Contains("text Kills: 1", Show());  // special flowers
+		Until(() => Session.Show().Contains("text Win score: 21,000"), 3);
+		Assert.Contains("text Kills: 1", Session.Show());  // special flowers
 	}
 
 	[Fact]
 	public void Share_FromTheHudPostsTheLevelAndItsScoreAndRates()
 	{
 		Session.Run(ToForest(1, "wait 3", "touch", "wait 0.5", "press Pause"));
-		Assert.DoesNotContain("Facebook", Controls());
+		Assert.DoesNotContain("Facebook", Session.Controls());
 		string output = Session.More("press Share", "press Facebook", "press Twitter", "press Rate");
 		Assert.Contains("Facebook share: link=", output);
 		Assert.Contains("caption=I scored 0 points in Forest -1-. Can you beat me?", output);
@@ -306,7 +290,7 @@ public class LevelJobTests : IDisposable
 		Assert.Equal(after, Camera.main.transform.position);  // the jitter is over
 
 		Session.More("load funpark_1", "wait 2.5");
-		Assert.Equal("InGame", Panel());
+		Assert.Equal("InGame", Session.Panels());
 		Session.More("swipe -200", "wait 1");
 		Assert.InRange(Camera.main.transform.position.y, 25f, 40f);
 		Session.More("swipe 400", "wait 1");
@@ -335,18 +319,18 @@ public class LevelJobTests : IDisposable
 		string file = SaveFile(("lvl_Forest_4_isUnlocked", 1));
 		string[] killPrince = ToForest(4, "wait 2.5", "press Launch", "wait 0.1", "hit Pebble 1 Prince 1 Body");
 		Session.RunOn(file, killPrince);
-		Until(() => Show().Contains("text Win score: 25,000"), 20);
+		Until(() => Session.Show().Contains("text Win score: 25,000"), 20);
 		Assert.Equal(25000, PlayerPrefs.GetInt("lvl_Forest_4_score"));  // the prince and 3 pebbles left, no bonus
 		Assert.Equal(0, PlayerPrefs.GetInt("lvl_Forest_4_haveMedal"));
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Forest_5_isUnlocked"));
-		string shown = Show();
+		string shown = Session.Show();
 		Assert.Contains("text Kills: 1", shown);
 		Assert.Contains("text Win score: 25,000", shown);
 		Assert.False(Visible("Medal"));
 		Assert.True(Visible("New highscore"));
 
 		Session.RunOn(file, killPrince);
-		Until(() => Show().Contains("text Win score: 25,000"), 20);
+		Until(() => Session.Show().Contains("text Win score: 25,000"), 20);
 		shown = Session.More("wait 0.5", "show");
 		Assert.Contains("text Highscore: 25,000", shown);
 		Assert.False(Visible("New highscore"));
@@ -365,8 +349,8 @@ public class LevelJobTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Cave_1_isUnlocked"));
 
 		Session.More("wait 5", "press Levels", "wait 1");
-		Assert.Equal("World", Panel());
-		Assert.DoesNotContain("text Cave Locked", Show());
+		Assert.Equal("World", Session.Panels());
+		Assert.DoesNotContain("text Cave Locked", Session.Show());
 	}
 
 	[Fact]
@@ -375,7 +359,7 @@ public class LevelJobTests : IDisposable
 		Session.Run("load Forest_4", "wait 2.5", "press Launch", "wait 0.1", "enter Pebble 1 Ticket", "wait 1.6", "touch", "press Pause", "press Replay", "wait 0.5");
 		Assert.False(Visible("Ticket"));
 		Session.More("press Launch", "wait 0.1", "enter Pebble 1 Ticket");
-		Assert.Equal("InGame", Panel());
+		Assert.Equal("InGame", Session.Panels());
 
 		Session.More("load Forest_4", "wait 0.5");
 		Assert.Null(Program.Find("Ticket"));

@@ -17,35 +17,10 @@ public class MenuJobTests : IDisposable
 			File.Delete(f);
 	}
 
-	/// <summary>A PlayerPrefs file as an earlier run left it: a fresh run's save, then changed by `save`.</summary>
-	string SaveFile(Action save)
-	{
-		string file = Path.Combine(Path.GetTempPath(), "menujobtests-" + Guid.NewGuid() + ".prefs");
-		files.Add(file);
-		Session.RunOn(file, "wait 0.1");
-		save();
-		return file;
-	}
-
 	/// <summary>A fresh game (with the save file, if any) taken to the main menu, then the commands.</summary>
 	static string Menu(string file, params string[] commands)
 	{
 		return Session.RunOn(file, Session.ToMenu.Concat(commands).ToArray());
-	}
-
-	static string Show()
-	{
-		return Session.More("show");
-	}
-
-	static string Panels()
-	{
-		return Show().Split('\n').First(l => l.StartsWith("panels:")).Substring(7).Trim();
-	}
-
-	static List<string> Controls()
-	{
-		return Program.Controls().Select(c => c.name.Replace("(Clone)", "")).ToList();
 	}
 
 	static int Count(string text, string part)
@@ -77,13 +52,13 @@ public class MenuJobTests : IDisposable
 	{
 		string output = Session.Run("wait 1.5", "press Continue", "wait 0.2");
 		Assert.Contains("Review prompt: Rate the game / Do you enjoy the game?", output);
-		Assert.Equal("Start", Panels());
-		Assert.DoesNotContain("Play", Controls());
-		Assert.DoesNotContain("Rate", Controls());
+		Assert.Equal("Start", Session.Panels());
+		Assert.DoesNotContain("Play", Session.Controls());
+		Assert.DoesNotContain("Rate", Session.Controls());
 		Session.More("wait 6");
-		Assert.Contains("Play", Controls());
-		Assert.Contains("Rate", Controls());
-		Assert.DoesNotContain("GameCenter", Controls());  // removed on Android
+		Assert.Contains("Play", Session.Controls());
+		Assert.Contains("Rate", Session.Controls());
+		Assert.DoesNotContain("GameCenter", Session.Controls());  // removed on Android
 		Assert.Contains("Application.Quit", Session.More("key Escape"));
 	}
 
@@ -91,39 +66,39 @@ public class MenuJobTests : IDisposable
 	public void ChangeLanguage_ReloadsThroughSplashWithTheNewPhrases()
 	{
 		Menu(null);
-		Assert.Contains("text Play Label: Play", Show());
+		Assert.Contains("text Play Label: Play", Session.Show());
 		Session.More("press Language DE");
 		Assert.Equal("Splash", Application.loadedLevelName);
 		string output = Session.More("wait 5");
 		Assert.Contains("GA page: Full/Android/de/Boot", output);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.Equal("Start", Panels());
-		Assert.Contains("text Play Label: Spielen", Show());
+		Assert.Equal("Start", Session.Panels());
+		Assert.Contains("text Play Label: Spielen", Session.Show());
 		Assert.Equal("de", PlayerPrefs.GetString("DEFAULT_LANGUAGE"));
 	}
 
 	[Fact]
 	public void Sound_OffAndOnIsKeptInPlayerPrefs()
 	{
-		string file = SaveFile(() => { });
+		string file = Session.SaveFile(files, () => { });
 		Menu(file, "press Sound Off");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Volume_Setting", 1));
 		Assert.Equal(0f, AudioListener.volume);
 
 		Menu(file);  // the next start
 		Assert.Equal(0f, AudioListener.volume);
-		Assert.Contains("Sound On", Controls());
-		Assert.DoesNotContain("Sound Off", Controls());
+		Assert.Contains("Sound On", Session.Controls());
+		Assert.DoesNotContain("Sound Off", Session.Controls());
 		Session.More("press Sound On");
 		Assert.Equal(1f, PlayerPrefs.GetFloat("Volume_Setting", 1));
 		Assert.Equal(1f, AudioListener.volume);
-		Assert.Contains("Sound Off", Controls());
+		Assert.Contains("Sound Off", Session.Controls());
 	}
 
 	[Fact]
 	public void ResetGameData_KeepsLanguageAppTypeAndDonateButDropsProgress()
 	{
-		string file = SaveFile(() =>
+		string file = Session.SaveFile(files, () =>
 		{
 			PlayerPrefs.SetString("DEFAULT_LANGUAGE", "se");
 			PlayerPrefs.SetString("APP_TYPE", "GAME");
@@ -146,9 +121,9 @@ public class MenuJobTests : IDisposable
 		Assert.Equal(0, PlayerPrefs.GetInt("Tickets_1_Unlocked"));
 
 		Session.More("wait 9");
-		Assert.Contains("Unlock Levels", Controls());  // to be bought again
+		Assert.Contains("Unlock Levels", Session.Controls());  // to be bought again
 		Session.More("press Play", "wait 1");
-		string shown = Show();
+		string shown = Session.Show();
 		Assert.Contains("text Total Score: Total poäng 0", shown);
 		Assert.Contains("text Cave Locked: Låst", shown);
 	}
@@ -156,7 +131,7 @@ public class MenuJobTests : IDisposable
 	[Fact]
 	public void WorldSelect_ShowsEachWorldsStateAndOpensUnlockedOnes()
 	{
-		string file = SaveFile(() =>
+		string file = Session.SaveFile(files, () =>
 		{
 			PlayerPrefs.SetInt("lvl_Forest_2_isUnlocked", 1);
 			PlayerPrefs.SetInt("lvl_Forest_1_score", 1200);
@@ -167,7 +142,7 @@ public class MenuJobTests : IDisposable
 			PlayerPrefs.SetInt("Tickets_1_Score", 300);
 		});
 		Menu(file, "press Play", "wait 1");
-		string shown = Show();
+		string shown = Session.Show();
 		Assert.Contains("text Total Score: Total score 1,500", shown);
 		Assert.Contains("text Forest Medals: 1", shown);
 		Assert.Contains("text Forest Enemies Killed: 2", shown);
@@ -177,28 +152,28 @@ public class MenuJobTests : IDisposable
 		Assert.DoesNotContain("text Cave Locked", shown);
 		Assert.DoesNotContain("text Cave Score", shown);
 		Assert.Contains("text Industry Locked: Locked", shown);
-		Assert.Contains("Cave", Controls());
-		Assert.DoesNotContain("Industry", Controls());
+		Assert.Contains("Cave", Session.Controls());
+		Assert.DoesNotContain("Industry", Session.Controls());
 
 		Session.More("key Escape");
-		Assert.Equal("Start", Panels());
+		Assert.Equal("Start", Session.Panels());
 		string output = Session.More("wait 1", "press Play", "wait 1", "press Cave");
 		Assert.Contains("Forest -> Cave", output);
-		Assert.Equal("Level", Panels());
+		Assert.Equal("Level", Session.Panels());
 	}
 
 	[Fact]
 	public void LevelSelect_ShowsTheGridPlaysVideoAndLoadsUnlockedLevels()
 	{
-		string file = SaveFile(() =>
+		string file = Session.SaveFile(files, () =>
 		{
 			PlayerPrefs.SetInt("lvl_Forest_2_isUnlocked", 1);
 			PlayerPrefs.SetInt("lvl_Forest_2_haveMedal", 1);
 			PlayerPrefs.SetInt("lvl_Forest_2_noeNormalCompleted", 1);
 		});
 		Menu(file, "press Play", "wait 1", "press Forest", "wait 1");
-		string shown = Show();
-		Assert.Equal("Level", Panels());
+		string shown = Session.Show();
+		Assert.Equal("Level", Session.Panels());
 		Assert.Contains("text Level Number: 1", shown);
 		Assert.Contains("text Level Number: 2", shown);
 		Assert.Contains("text Level Enemies: 1/", shown);
@@ -211,7 +186,7 @@ public class MenuJobTests : IDisposable
 		Assert.Contains("GA page: Full/Android/en/Menu/Video/Forest", output);
 		Assert.Contains("OpenURL: https://www.youtube.com/watch?v=YOUR_FOREST_VIDEO_ID", output);
 		Session.More("key Escape");
-		Assert.Equal("World", Panels());
+		Assert.Equal("World", Session.Panels());
 
 		output = Session.More("press Forest", "wait 1", "press Level 2", "wait 1");
 		Assert.Contains("Load Level: Forest_2", output);
@@ -221,18 +196,18 @@ public class MenuJobTests : IDisposable
 	[Fact]
 	public void FunParkSelect_UnlocksParksByTicketAndPlaysThem()
 	{
-		string file = SaveFile(() =>
+		string file = Session.SaveFile(files, () =>
 		{
 			PlayerPrefs.SetInt("Tickets_2_Unlocked", 1);
 			PlayerPrefs.SetInt("Tickets_2_Score", 450);
 		});
 		Menu(file, "press Play", "wait 1", "press FlowerPark", "wait 1");
-		Assert.Equal("FlowerPark", Panels());
-		string shown = Show();
+		Assert.Equal("FlowerPark", Session.Panels());
+		string shown = Session.Show();
 		Assert.Contains("text Fun Park 2 Id: 2", shown);
 		Assert.Contains("text Fun Park 2 Score: 450", shown);
 		Assert.DoesNotContain("text Fun Park 1 Score", shown);
-		List<string> controls = Controls();
+		List<string> controls = Session.Controls();
 		Assert.Contains("Fun Park 2", controls);
 		Assert.Contains("Fun Park 1 Locked", controls);
 		Assert.DoesNotContain("Fun Park 1", controls);
@@ -247,8 +222,8 @@ public class MenuJobTests : IDisposable
 	[Fact]
 	public void Loading_CoversTheMenuLoadsTheStoredSceneOnceThenTheSelectedLevel()
 	{
-		Menu(SaveFile(() => PlayerPrefs.SetInt("Tickets_1_Unlocked", 1)), "press Play", "wait 1", "press FlowerPark", "wait 1", "press Fun Park 1");
-		Assert.Equal("", Panels());  // the menu is dismissed under the loading screen
+		Menu(Session.SaveFile(files, () => PlayerPrefs.SetInt("Tickets_1_Unlocked", 1)), "press Play", "wait 1", "press FlowerPark", "wait 1", "press Fun Park 1");
+		Assert.Equal("", Session.Panels());  // the menu is dismissed under the loading screen
 		Assert.NotNull(Program.Find("BackgroundLoading"));
 		Session.More("wait 0.5");
 		Assert.Equal("funpark_1", Application.loadedLevelName);
@@ -257,7 +232,7 @@ public class MenuJobTests : IDisposable
 		Assert.Null(Program.Find("BackgroundLoading"));  // faded out and gone
 
 		Session.More("load MainMenu", "wait 1");
-		Assert.Equal("FlowerPark", Panels());  // the panel the menu was left on
+		Assert.Equal("FlowerPark", Session.Panels());  // the panel the menu was left on
 		string output = Session.More("press Back", "wait 1", "press Forest", "wait 1", "press Level 1", "wait 1");
 		Assert.Contains("Load Level: Forest_1", output);  // the stored scene was used once
 		Assert.Equal("Forest_1", Application.loadedLevelName);
@@ -284,10 +259,10 @@ public class MenuJobTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Industry_12_isUnlocked"));
 		Assert.Equal("Splash", Application.loadedLevelName);
 		Session.More("wait 9");
-		Assert.DoesNotContain("Unlock Levels", Controls());
+		Assert.DoesNotContain("Unlock Levels", Session.Controls());
 
 		Session.More("press Play", "wait 1");
-		Assert.DoesNotContain("text Cave Locked", Show());
+		Assert.DoesNotContain("text Cave Locked", Session.Show());
 		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", Session.More("press btnBuy"));
 	}
 
@@ -295,7 +270,7 @@ public class MenuJobTests : IDisposable
 	public void Social_SharesOnFacebookAndTwitterAndRates()
 	{
 		Menu(null);
-		Assert.DoesNotContain("Facebook", Controls());  // behind the Like button
+		Assert.DoesNotContain("Facebook", Session.Controls());  // behind the Like button
 		string output = Session.More("press Like", "press Facebook", "press Twitter", "wait 2", "press Rate");
 		Assert.Contains("Facebook share: link=", output);
 		Assert.Contains("GA page: Full/Android/en/Menu/Facebook/Post/Success", output);
@@ -308,8 +283,8 @@ public class MenuJobTests : IDisposable
 	[Fact]
 	public void Texts_AreLocalizedAsTheMenusShowThem()
 	{
-		Menu(SaveFile(() => PlayerPrefs.SetString("DEFAULT_LANGUAGE", "jp")));
-		string shown = Show();
+		Menu(Session.SaveFile(files, () => PlayerPrefs.SetString("DEFAULT_LANGUAGE", "jp")));
+		string shown = Session.Show();
 		Assert.Contains("text Play Label: プレイ", shown);  // GuiTextLocalizer
 		Assert.Contains("text Version: V 0.42 (10)", shown);  // VersionDisplay
 		Assert.Equal(1.1f, Program.Find("Play Label").GetComponent<SpriteText>().lineSpacing);
@@ -317,7 +292,7 @@ public class MenuJobTests : IDisposable
 		Assert.Same(ui.GetComponent<FontSelector>().japaneseFont, ui.GetComponent<UIManager>().defaultFont);
 		Assert.Contains("OpenURL: https://YOUR_WEBSITE_DOMAIN/", Session.More("press Website"));  // LinkLocalizer
 		Session.More("press Play", "wait 1");
-		Assert.Contains("text FlowerPark Score: スコア 0", Show());  // WorldMenuItemFunpark
+		Assert.Contains("text FlowerPark Score: スコア 0", Session.Show());  // WorldMenuItemFunpark
 	}
 
 	[Fact]
@@ -377,11 +352,11 @@ public class MenuJobTests : IDisposable
 	public void Splash_RunsTheFullVersionWhateverAppTypeIsStored()
 	{
 		// Settings.ForceFullVersion: a stored FREE still gives the full menus, and none is stored for a new install.
-		Menu(SaveFile(() => PlayerPrefs.SetString("APP_TYPE", "FREE")), "press Play", "wait 1");
+		Menu(Session.SaveFile(files, () => PlayerPrefs.SetString("APP_TYPE", "FREE")), "press Play", "wait 1");
 		Assert.Equal(PublishVersion.VERSION.GAME, PublishVersion.appType);
-		Assert.Contains("FlowerPark", Controls());
+		Assert.Contains("FlowerPark", Session.Controls());
 		Session.More("press Back", "wait 6");
-		Assert.Contains("Buy", Controls());
+		Assert.Contains("Buy", Session.Controls());
 
 		Session.Run("wait 0.1");
 		Assert.Equal("", PlayerPrefs.GetString("APP_TYPE"));
@@ -391,14 +366,14 @@ public class MenuJobTests : IDisposable
 	[Fact]
 	public void Store_SavedPurchasesAreRestoredAndUnlockWithoutBilling()
 	{
-		string file = SaveFile(() =>
+		string file = Session.SaveFile(files, () =>
 		{
 			PlayerPrefs.SetInt("UNLOCKED_LEVELS", 1);
 			PlayerPrefs.SetInt("UNLOCKED_FREEMIUM_DONATE", 1);
 		});
 		string output = Menu(file);
 		Assert.Contains("Store: has bought", output);
-		Assert.DoesNotContain("Unlock Levels", Controls());
+		Assert.DoesNotContain("Unlock Levels", Session.Controls());
 		output = Session.More("press Donate");
 		Assert.Contains("#Store: local freemium", output);
 		Assert.DoesNotContain("Progress dialog:", output);

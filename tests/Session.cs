@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +33,34 @@ public static class Session
 	public static string More(params string[] commands)
 	{
 		return Capture(() => Execute(commands));
+	}
+
+	/// <summary>What `show` prints now.</summary>
+	public static string Show()
+	{
+		return More("show");
+	}
+
+	/// <summary>The active panels, as `show` lists them.</summary>
+	public static string Panels()
+	{
+		return Show().Split('\n').First(l => l.StartsWith("panels:")).Substring(7).Trim();
+	}
+
+	/// <summary>The names of the controls a player can press now.</summary>
+	public static List<string> Controls()
+	{
+		return Program.Controls().Select(c => c.name.Replace("(Clone)", "")).ToList();
+	}
+
+	/// <summary>A new PlayerPrefs file (in the test's list of files), as a fresh run left it and then changed by save.</summary>
+	public static string SaveFile(List<string> files, Action save)
+	{
+		string file = Path.Combine(Path.GetTempPath(), "session-" + Guid.NewGuid() + ".prefs");
+		files.Add(file);
+		RunOn(file, "wait 0.1");
+		save();
+		return file;
 	}
 
 	static void Execute(string[] commands)
