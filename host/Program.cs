@@ -86,13 +86,14 @@ public static class Program
 				Frames(1);
 				break;
 			case "swipe":
-				float dy;
-				if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+				float dy, dx = 0;
+				if (w.Length < 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)
+					|| (w.Length > 2 && !float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)))
 				{
-					Console.WriteLine("usage: swipe DY");
+					Console.WriteLine("usage: swipe DY [DX]");
 					break;
 				}
-				Swipe(dy);
+				Swipe(dx, dy);
 				break;
 			case "hit":
 			case "enter":
@@ -114,17 +115,18 @@ public static class Program
 		return true;
 	}
 
-	/// <summary>A one-finger drag over ten frames, DY pixels in all, from the middle of the screen.</summary>
-	static void Swipe(float dy)
+	/// <summary>A one-finger drag over ten frames, DX and DY pixels in all, from the middle of the screen.</summary>
+	static void Swipe(float dx, float dy)
 	{
 		Vector2 at = new Vector2(Screen.width / 2, Screen.height / 2);
 		for (int i = 0; i <= 10; i++)
 		{
-			Vector2 delta = i == 0 ? Vector2.zero : new Vector2(0, dy / 10);
+			Vector2 delta = i == 0 ? Vector2.zero : new Vector2(dx / 10, dy / 10);
 			at = new Vector2(at.x + delta.x, at.y + delta.y);
 			Engine.SetTouches(new Touch { position = at, deltaPosition = delta, phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
 			Frames(1);
 		}
+		Frames(1);  // the finger lifts
 	}
 
 	/// <summary>The controls a player can tap now: active, enabled, not hidden, and on screen where several share a name.</summary>

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// A paged EZ GUI scroll list. Items are the list's items once it has built them (empty before).
+/// A paged EZ GUI scroll list, paged by dragging sideways. Items are the list's items once it has
+/// built them (empty before).
 /// An IPageable owner is told each item the list snaps to. Pages given as objects are put under
 /// the list and laid out as the list lays out its items, viewableArea.x apart, the shown page at
 /// the list's origin.
@@ -11,6 +12,9 @@ public class PageSelector : MonoBehaviour
 {
 	public UIScrollList scrollList;
 	private GameObject[] pages = new GameObject[0];
+	private IPageable owner;
+	private int current;
+	private float drag;
 
 	public List<IUIListObject> Items
 	{
@@ -27,6 +31,7 @@ public class PageSelector : MonoBehaviour
 
 	public void SetupControl(int startIndex, IPageable pageable)
 	{
+		owner = pageable;
 		scrollList.ItemSnapped += pageable.ItemSnapped;
 		if (startIndex < scrollList.Count)
 		{
@@ -53,6 +58,7 @@ public class PageSelector : MonoBehaviour
 	/// </summary>
 	public void ScrollToItem(int index, float scrollTime)
 	{
+		current = index;
 		if (pages.Length == 0)
 		{
 			scrollList.ScrollToItem(index, scrollTime);
@@ -60,6 +66,33 @@ public class PageSelector : MonoBehaviour
 		else
 		{
 			ShowPage(index);
+		}
+	}
+
+	/// <summary>
+	/// A one-finger drag sideways pages: when the finger lifts, a drag to the left shows the next
+	/// page or item and a drag to the right the previous one. The owner hears every drag.
+	/// </summary>
+	void Update()
+	{
+		if (Input.touchCount == 1)
+		{
+			float dx = Input.GetTouch(0).deltaPosition.x;
+			drag += dx;
+			if (dx != 0f && owner != null)
+			{
+				owner.Dragged();
+			}
+		}
+		else if (drag != 0f)
+		{
+			int count = pages.Length > 0 ? pages.Length : scrollList.Count;
+			int next = Mathf.Clamp(current + (drag < 0f ? 1 : -1), 0, count - 1);
+			drag = 0f;
+			if (next != current)
+			{
+				ScrollToItem(next, 0);
+			}
 		}
 	}
 

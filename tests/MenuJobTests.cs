@@ -170,6 +170,7 @@ public class MenuJobTests : IDisposable
 			PlayerPrefs.SetInt("lvl_Forest_2_isUnlocked", 1);
 			PlayerPrefs.SetInt("lvl_Forest_2_haveMedal", 1);
 			PlayerPrefs.SetInt("lvl_Forest_2_noeNormalCompleted", 1);
+			PlayerPrefs.SetInt("lvl_Forest_11_isUnlocked", 1);
 		});
 		Menu(file, "press Play", "wait 1", "press Forest", "wait 1");
 		string shown = Session.Show();
@@ -177,8 +178,9 @@ public class MenuJobTests : IDisposable
 		Assert.Contains("text Level Number: 1", shown);
 		Assert.Contains("text Level Number: 2", shown);
 		Assert.Contains("text Level Enemies: 1/", shown);
+		Assert.Contains("text Level Number: 11", shown);
 		Assert.DoesNotContain("text Level Number: 3", shown);
-		Assert.Equal(10, Count(shown, "text Level Locked: Locked"));
+		Assert.Equal(9, Count(shown, "text Level Locked: Locked"));
 		Assert.Single(Engine.Objects, g => g.name == "Medal" && g.activeInHierarchy);
 
 		Assert.DoesNotContain("Load Level", Session.More("press Level 4", "wait 1"));  // locked
@@ -188,9 +190,10 @@ public class MenuJobTests : IDisposable
 		Session.More("key Escape");
 		Assert.Equal("World", Session.Panels());
 
-		output = Session.More("press Forest", "wait 1", "press Level 2", "wait 1");
-		Assert.Contains("Load Level: Forest_2", output);
-		Assert.Equal("Forest_2", Application.loadedLevelName);
+		// The grid pages by a sideways drag: level 11 heads the second page.
+		output = Session.More("press Forest", "wait 1", "swipe 0 -300", "press Level 1", "wait 1");
+		Assert.Contains("Load Level: Forest_11", output);
+		Assert.Equal("Forest_11", Application.loadedLevelName);
 	}
 
 	[Fact]
