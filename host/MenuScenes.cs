@@ -89,6 +89,7 @@ public static partial class Scenes
 		WorldPanel(world, panels, controller, worldMenu, click);
 		LevelPanel(level, panels, levelMenu, click);
 		FunParkPanel(park);
+		Build.Button<UIButton>("Video", park, 6, 4, levelMenu, "ShowVideoFunpark");
 	}
 
 	static void StartPanel(GameObject start, UIPanelManager panels, MenuController controller, InitializeApplication init, WorldMenu worldMenu)

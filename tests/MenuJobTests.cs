@@ -216,6 +216,7 @@ public class MenuJobTests : IDisposable
 		Assert.DoesNotContain("Fun Park 1", controls);
 		Assert.DoesNotContain("Fun Park 2 Locked", controls);
 
+		Assert.Contains("OpenURL: https://www.youtube.com/watch?v=YOUR_FUNPARK_VIDEO_ID", Session.More("press Video"));
 		Session.More("press Fun Park 1 Locked", "wait 1");
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Session.More("press Fun Park 2", "wait 1");
