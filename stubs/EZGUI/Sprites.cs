@@ -50,9 +50,9 @@ public class SpriteBase : SpriteRoot
     AnimCompleteDelegate animCompleteDelegate;
     float frameTimer;
 
-    public SpriteAnim CurrentAnim { get; private set; }
-    public int CurrentFrame { get; private set; }
-    public bool IsAnimating { get; private set; }
+    SpriteAnim currentAnim;
+    int currentFrame;
+    bool isAnimating;
 
     public void SetAnimCompleteDelegate(AnimCompleteDelegate del) { animCompleteDelegate = del; }
 
@@ -61,34 +61,34 @@ public class SpriteBase : SpriteRoot
     public void PlayAnim(int index) { PlayAnim(index, 0); }
     public void PlayAnim(int index, int frame) { Play(index >= 0 && index < animations.Count ? animations[index] : null, frame); }
     public void DoAnim(string name) { PlayAnim(name); }
-    public void PauseAnim() { IsAnimating = false; }
-    public void StopAnim() { IsAnimating = false; CurrentFrame = 0; frameTimer = 0f; }
-    public void SetCurFrame(int frame) { CurrentFrame = frame; frameTimer = 0f; }
+    public void PauseAnim() { isAnimating = false; }
+    public void StopAnim() { isAnimating = false; currentFrame = 0; frameTimer = 0f; }
+    public void SetCurFrame(int frame) { currentFrame = frame; frameTimer = 0f; }
 
     void Play(SpriteAnim anim, int frame)
     {
         if (anim == null) return;
-        CurrentAnim = anim;
-        CurrentFrame = Mathf.Clamp(frame, 0, anim.frameCount - 1);
+        currentAnim = anim;
+        currentFrame = Mathf.Clamp(frame, 0, anim.frameCount - 1);
         frameTimer = 0f;
-        IsAnimating = true;
+        isAnimating = true;
     }
 
     /// <summary>Advances the frames on scaled time; a non-looping animation stops on its last frame and then
     /// calls the anim-complete delegate (which may start another animation).</summary>
     void Update()
     {
-        if (!IsAnimating || CurrentAnim.framerate <= 0f) return;
+        if (!isAnimating || currentAnim.framerate <= 0f) return;
         frameTimer += Time.deltaTime;
-        float frameTime = 1f / CurrentAnim.framerate;
-        while (IsAnimating && frameTimer >= frameTime)
+        float frameTime = 1f / currentAnim.framerate;
+        while (isAnimating && frameTimer >= frameTime)
         {
             frameTimer -= frameTime;
-            if (CurrentFrame + 1 < CurrentAnim.frameCount) CurrentFrame++;
-            else if (CurrentAnim.loop) CurrentFrame = 0;
+            if (currentFrame + 1 < currentAnim.frameCount) currentFrame++;
+            else if (currentAnim.loop) currentFrame = 0;
             else
             {
-                IsAnimating = false;
+                isAnimating = false;
                 if (animCompleteDelegate != null) animCompleteDelegate(this);
                 return;
             }

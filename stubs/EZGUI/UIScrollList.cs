@@ -21,7 +21,6 @@ public class UIScrollList : MonoBehaviour
     public event Action<IUIListObject> ItemSnapped;
 
     public int Count { get { return items.Count; } }
-    public IUIListObject SnappedItem { get; private set; }
     public IUIListObject GetItem(int index) { return items[index]; }
 
     /// <summary>Instantiates each prefab under the list; its UIListButton/UIListItem becomes item number Index.</summary>
@@ -44,8 +43,7 @@ public class UIScrollList : MonoBehaviour
     public void ScrollToItem(int index, float scrollTime)
     {
         Position(index);
-        SnappedItem = items[index];
-        if (ItemSnapped != null) ItemSnapped(SnappedItem);
+        if (ItemSnapped != null) ItemSnapped(items[index]);
     }
 
     void Position(int snapped)

@@ -48,7 +48,7 @@ public static class FacebookManager
 
 public static class TwitterCombo
 {
-    public const string UserName = "player";
+    const string UserName = "player";
     static bool loggedIn;
 
     public static void init(string consumerKey, string consumerSecret) { }

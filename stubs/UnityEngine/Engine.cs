@@ -27,7 +27,7 @@ namespace UnityEngine
             foreach (var g in scene.Concat(assets)) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
             scene.Clear(); assets.Clear(); routines.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); scenes.Clear();
             quiet = assetDepth = frame = 0; inFrame = eofPassed = false; fixedAcc = 0;
-            Time.Reset(); Input.Clear(); Input.held.Clear();
+            Time.Reset(); Input.Clear();
             PlayerPrefs.values.Clear(); prefsFile = null;
             Application.loadedLevelName = ""; Application.systemLanguage = SystemLanguage.English; Application.targetFrameRate = -1;
             AudioListener.volume = 1f;
@@ -43,8 +43,8 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return scene.Where(g => !g.destroyed).ToArray(); } }
 
-        public static void KeyDown(KeyCode key) { Input.down.Add(key); Input.held.Add(key); }
-        public static void KeyUp(KeyCode key) { Input.up.Add(key); Input.held.Remove(key); }
+        public static void KeyDown(KeyCode key) { Input.down.Add(key); }
+        public static void KeyUp(KeyCode key) { Input.up.Add(key); }
         public static void SetTouches(params Touch[] touches) { Input.touchList = touches ?? new Touch[0]; }
 
         public static void Collide(GameObject a, GameObject b)

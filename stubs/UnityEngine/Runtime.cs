@@ -41,14 +41,13 @@ namespace UnityEngine
     // Keys and touches given by Engine.KeyDown/KeyUp/SetTouches hold for the next frame only.
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static Touch[] touchList = new Touch[0];
         public static int touchCount { get { return touchList.Length; } }
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         internal static void Clear() { down.Clear(); up.Clear(); touchList = new Touch[0]; }
     }
 

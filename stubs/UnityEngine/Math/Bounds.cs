@@ -12,12 +12,6 @@ namespace UnityEngine
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
 
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
         // Slab test along the normalized direction. distance is the entry distance along the ray
         // (negative when the origin is inside, as in Unity); false when the box is missed or behind.
         public bool IntersectRay(Vector3 origin, Vector3 direction, out float distance)

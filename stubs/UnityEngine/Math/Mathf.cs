@@ -6,7 +6,6 @@ namespace UnityEngine
         public const float PI = (float)System.Math.PI;
         public const float Deg2Rad = PI / 180f;
         public const float Rad2Deg = 180f / PI;
-        public const float Infinity = float.PositiveInfinity;
         public const float Epsilon = float.Epsilon;
 
         public static float Abs(float f) { return System.Math.Abs(f); }
@@ -43,11 +42,6 @@ namespace UnityEngine
         {
             t = Repeat(t, length * 2f);
             return length - Abs(t - length);
-        }
-
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8f);
         }
     }
 }

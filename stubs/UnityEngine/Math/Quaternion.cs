@@ -23,45 +23,9 @@ namespace UnityEngine
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
 
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-        // Degrees in 0..360, read back from the rotation matrix M = Ry * Rx * Rz.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m12 = 2f * (y * z - w * x);
-                float ex, ey, ez;
-                if (Mathf.Abs(m12) < 0.99999f)
-                {
-                    ex = (float)System.Math.Asin(-m12);
-                    ey = Mathf.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-                    ez = Mathf.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-                }
-                else
-                {
-                    ex = m12 < 0f ? Mathf.PI / 2f : -Mathf.PI / 2f;
-                    ey = Mathf.Atan2(-2f * (x * z - w * y), 1f - 2f * (y * y + z * z));
-                    ez = 0f;
-                }
-                return new Vector3(Deg360(ex), Deg360(ey), Deg360(ez));
-            }
-        }
-
-        static float Deg360(float rad)
-        {
-            float d = Mathf.Repeat(rad * Mathf.Rad2Deg, 360f);
-            return d >= 360f ? 0f : d;
-        }
-
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            return (float)System.Math.Acos(Mathf.Min(Mathf.Abs(Dot(a, b)), 1f)) * 2f * Mathf.Rad2Deg;
-        }
 
         public static Quaternion Normalize(Quaternion q)
         {

@@ -14,12 +14,5 @@ namespace UnityEngine
         public float xMax { get { return x + width; } }
         public float yMin { get { return y; } }
         public float yMax { get { return y + height; } }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public bool Contains(Vector3 point) { return Contains(new Vector2(point.x, point.y)); }
     }
 }

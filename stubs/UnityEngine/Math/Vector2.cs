@@ -26,8 +26,6 @@ namespace UnityEngine
             return Mathf.Sqrt(dx * dx + dy * dy);
         }
 
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
         public static bool operator ==(Vector2 a, Vector2 b)
         {

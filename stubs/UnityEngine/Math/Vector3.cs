@@ -60,13 +60,6 @@ namespace UnityEngine
             return v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
         }
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
-        }
-
         // Unity's critically damped spring (maxSpeed infinite, Time.deltaTime).
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
         {
