@@ -72,8 +72,8 @@ public class CameraMover : MonoBehaviour {
 		{
 			Touch oneFinger = Input.GetTouch(0);
 			
-			// A zero start position counts as "no drag yet"; it is never reset afterwards, so
-			// later drags measure from the first touch.
+			// A zero start position counts as "no drag yet"; it is cleared when the finger lifts,
+			// so each drag measures from its own first touch.
 			if(startDragPosition == Vector2.zero)
 			{
 				startDragPosition = oneFinger.position;
@@ -99,6 +99,10 @@ public class CameraMover : MonoBehaviour {
 				}
 			}
 			
+		}
+		else if(Input.touchCount == 0)
+		{
+			startDragPosition = Vector2.zero;
 		}
 		
 		// Every frame the camera eases toward the target at z = −100, even when there is no touch.

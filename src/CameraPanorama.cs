@@ -97,7 +97,9 @@ public class CameraPanorama : MonoBehaviour, IState
 	
 	private void SetLastTarget()
 	{
-		// Assumes there is at least one snapping; an empty path makes the index -1.
+		// With no snappings there is no target: the tour stays at rest and ends after it.
+		if (path.Length == 0)
+			return;
 		currentPathId = path.Length - 1;
 		currentTarget = path[currentPathId];
 		internalState = InternalState.Moving;

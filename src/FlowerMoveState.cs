@@ -33,6 +33,7 @@ public class FlowerMoveState : MonoBehaviour
 
 		if( moveType == MonsterMoveType.Hoover ) {
 		    pathMoveType = PathFollower.MoveType.Circle;
+		    path.StartMove(pathMoveType);
 		    path.SetRandomStartPoint();
         } else
 			if( moveType == MonsterMoveType.Walk ) {

@@ -13,8 +13,12 @@ public class GameComponent : MonoBehaviour, IGame
 		get { return _stateMachine; }
 	}
 	
-	void Start()
+	/// <summary>
+	/// The tour starts a frame after Start, once Level has handed the camera mover its snapping points.
+	/// </summary>
+	System.Collections.IEnumerator Start()
 	{
+		yield return null;
 		_stateMachine.SetState(GetComponent<CameraPanorama>());
 	}
 	

@@ -18,7 +18,7 @@ public class LikeButton : MonoBehaviour {
     }
 
     /// <summary>
-    /// expanded is never changed in this class, so clicking always enables the buttons.
+    /// Each click toggles the buttons: the first enables them, the next disables them again.
     /// </summary>
     public void OnClicked() {
         if (expanded) {
@@ -27,6 +27,7 @@ public class LikeButton : MonoBehaviour {
         else {
             SetButtonsEnabled(true);
         }
+        expanded = !expanded;
     }
 	
 

@@ -3,13 +3,15 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The phrases of the current language. The language lives in PlayerPrefs "DEFAULT_LANGUAGE", so
-/// it survives restarts ("en" until one is stored). A table is the text asset
+/// it survives restarts ("en" until one is stored); once a stored one is read, or one is set, it
+/// is kept, so wiping PlayerPrefs does not change it. A table is the text asset
 /// Localization/&lt;language&gt; with one KEY=phrase per line; "\n" in a phrase is a line break.
 /// </summary>
 public static class Localization
 {
 	private const string LanguageKey = "DEFAULT_LANGUAGE";
 	private static Dictionary<string, string> phrases = new Dictionary<string, string>();
+	private static string language;
 
 	public static bool isReady = false;
 	public static event VoidDelegate OnLocalized;
@@ -18,11 +20,15 @@ public static class Localization
 	{
 		get
 		{
-			string language = PlayerPrefs.GetString(LanguageKey);
-			return language.Length > 0 ? language : "en";
+			if (language == null && PlayerPrefs.GetString(LanguageKey).Length > 0)
+			{
+				language = PlayerPrefs.GetString(LanguageKey);
+			}
+			return language != null ? language : "en";
 		}
 		set
 		{
+			language = value;
 			PlayerPrefs.SetString(LanguageKey, value);
 		}
 	}

@@ -46,6 +46,7 @@ public class PageSelector : MonoBehaviour
 	public void SetupControl(int startIndex, GameObject[] newPages)
 	{
 		pages = newPages;
+		current = startIndex;
 		foreach (GameObject page in pages)
 		{
 			page.transform.parent = scrollList.transform;

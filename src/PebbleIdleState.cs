@@ -45,7 +45,7 @@ public class PebbleIdleState : MonoBehaviour, IState {
         // Idle pebbles take no collisions.
         collider.enabled = false;
 
-        StartCoroutine(DoStart());
+        StartCoroutine("DoStart");
     }
 
     /// <summary>
@@ -75,8 +75,7 @@ public class PebbleIdleState : MonoBehaviour, IState {
     }
 
     public virtual void OnExit() {
-        // Stopping by name only works for coroutines started by name; DoStart is started by its
-        // IEnumerator.
+        // DoStart is started by name, so it can be stopped by name.
         StopCoroutine("DoStart");
         this.enabled = false;
         sprite.SetAnimCompleteDelegate(null);

@@ -20,8 +20,7 @@ public class ScoreManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Normal monsters score the same as Prince; any type not listed also falls back to
-	/// PrinceMonsterDie.
+	/// Any type not listed falls back to PrinceMonsterDie.
 	/// </summary>
 	public static PointType GetPointByMonsterType(MonsterType type)
 	{
@@ -30,7 +29,7 @@ public class ScoreManager : MonoBehaviour
 		case MonsterType.Pebble:
 			return PointType.PebbleLeft;
 		case MonsterType.Normal:
-			return PointType.PrinceMonsterDie;
+			return PointType.NormalMonsterDie;
 		case MonsterType.Prince:
 			return PointType.PrinceMonsterDie;
 		}

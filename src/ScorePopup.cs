@@ -66,11 +66,9 @@ public class ScorePopup : MonoBehaviour
 		// animation.
 		if (Screen.width == 480 && Screen.height == 320)
 		{
-			// StopCoroutine by name does not stop a coroutine started from an IEnumerator, so an
-			// earlier delay can still hide this popup early.
 			StopCoroutine("CompleteDelay");
             this.gameObject.transform.localScale = Vector3.one * showSize * sizeFactor;
-			StartCoroutine(CompleteDelay(showTime));
+			StartCoroutine("CompleteDelay", showTime);
 		}
 		else
 		{

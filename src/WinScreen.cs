@@ -189,9 +189,8 @@ public class WinScreen : MonoBehaviour
 		while(current < goalScore)
 		{
 			scoreText.Text = ValueFormatter.formatScore(current);
-			// The value grows from 0 to goalScore over half of scoreSound's length. When
-			// startScore is 20000 the shown value can fall back below 20000 at first.
-			current = (int) ( Mathf.InverseLerp(0, animTime, currentTime) * goalScore );
+			// The value grows from startScore to goalScore over half of scoreSound's length.
+			current = (int) Mathf.Lerp(startScore, goalScore, Mathf.InverseLerp(0, animTime, currentTime));
 			currentTime += Time.smoothDeltaTime;
 			yield return new WaitForSeconds(delayTimer);
 		}

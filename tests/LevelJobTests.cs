@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -54,6 +56,13 @@ public class LevelJobTests : IDisposable
 		return go != null && go.renderer.enabled;
 	}
 
+	/// <summary>The animation the named object's sprite plays now.</summary>
+	static string Anim(string name)
+	{
+		object anim = typeof(SpriteBase).GetField("currentAnim", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Program.Find(name).GetComponent<PackedSprite>());
+		return ((SpriteAnim)anim).name;
+	}
+
 	/// <summary>Plays on a tenth of a second at a time until done holds, for at most the given seconds; returns what was printed.</summary>
 	static string Until(Func<bool> done, float seconds)
 	{
@@ -69,22 +78,28 @@ public class LevelJobTests : IDisposable
 	[Fact]
 	public void Play_PanoramaThenTapsLaunchPebblesThatKillAndChainUntilARoundDecides()
 	{
-		Session.Run("load Forest_4", "wait 1");  // one prince, three normal monsters, four pebbles
+		// One prince, three normal monsters, four pebbles; a touch in the starting rest finds no points to tour.
+		string output = Session.Run("load Forest_4", "wait 0.5", "touch", "wait 0.5");
 		Assert.IsType<CameraPanorama>(State());
 		Assert.Empty(Session.Controls());
 		Assert.Equal(new[] { 30f, 33f, 35f, 37f }, Enumerable.Range(1, 4).Select(i => (float)Math.Round(At("Pebble " + i).x, 3)));
 		Assert.All(Enumerable.Range(1, 4), i => Assert.Equal(At("Pebble 1").y, At("Pebble " + i).y));
 
-		Session.More("wait 1.5", "press Launch", "wait 0.1");
+		output += Session.More("wait 1.5", "press Launch", "wait 0.1");
 		Assert.IsType<Play>(State());
+		Assert.DoesNotContain("Exception", output);
 		Assert.True(Body("Pebble 1").velocity.x < -20 && Body("Pebble 1").velocity.y > 0);  // thrown left and up
 		Assert.True(Body("Pebble 2").isKinematic);
 		string shown = Session.More("hit Pebble 1 Monster 1 Body", "hit Monster 1 Horn Monster 2 Body", "show");
-		Assert.Contains("text Score popup(Clone): 10,000", shown);
-		Assert.Contains("text Score popup(Clone): 2x10,000", shown);  // the horn Monster 1 lost carries the chain
-		Assert.Contains("text Score: 30,000", shown);
+		Assert.Contains("text Score popup(Clone): 5,000", shown);
+		Assert.Contains("text Score popup(Clone): 2x5,000", shown);  // the horn Monster 1 lost carries the chain
+		Assert.Contains("text Score: 15,000", shown);
 
-		string output = Session.More("wait 13");  // the round is over, the prince lives, three pebbles are left
+		Pebble second = Program.Find("Pebble 2").GetComponent<Pebble>();
+		output = Until(() => second.stateMachine.GetCurrentState() is PebbleWaitingToAttackState, 2);
+		output += Session.More("wait 0.1");
+		Assert.Equal("Idle 0", Anim("Pebble 2"));  // moved up, it waits with the waiting idle, not the left-over idle
+		output += Session.More("wait 12.2");  // the round is over, the prince lives, three pebbles are left
 		Assert.Contains("numAlive: 3", output);  // the loss check's own line
 		Assert.IsType<Play>(State());
 		Assert.Equal(30f, At("Pebble 2").x, 2);
@@ -99,11 +114,11 @@ public class LevelJobTests : IDisposable
 	{
 		// Forest_1 is the level a new game has selected; its popup holds the launch until a touch.
 		Session.Run("load Forest_1", "wait 3", "touch", "wait 0.5", "press Launch", "wait 0.1",
-			"hit Pebble 1 Monster 1 Body", "hit Pebble 1 Monster 2 Body");
+			"hit Pebble 1 Prince 1 Body", "hit Pebble 1 Monster 1 Body");
 		Until(() => State() is WinState, 14);
-		Assert.Equal(50000, PlayerPrefs.GetInt("lvl_Forest_1_score"));  // 2 kills, 2 pebbles left, every monster
+		Assert.Equal(45000, PlayerPrefs.GetInt("lvl_Forest_1_score"));  // a prince and a monster, 2 pebbles left, every monster
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Forest_1_haveMedal"));
-		Assert.Equal(2, PlayerPrefs.GetInt("lvl_Forest_1_noeNormalCompleted"));
+		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Forest_1_noeNormalCompleted"));
 		Assert.Equal(1, PlayerPrefs.GetInt("lvl_Forest_2_isUnlocked"));
 		Assert.Contains("text Score popup(Clone): 5,000", Session.Show());
 
@@ -111,10 +126,16 @@ public class LevelJobTests : IDisposable
 		string shown = Session.Show();
 		Assert.Contains("text Kills: 0", shown);
 		Assert.Contains("text Win score: 0", shown);
-		shown = Session.More("wait 2.5", "show");
+		List<int> counted = new List<int>();
+		for (int i = 0; i < 25; i++)
+		{
+			shown = Session.More("wait 0.1", "show");
+			counted.Add(int.Parse(Regex.Match(shown, "text Win score: ([0-9,]+)").Groups[1].Value.Replace(",", "")));
+		}
+		Assert.All(counted.SkipWhile(score => score == 0), score => Assert.InRange(score, 20000, 45000));  // counted up from the medal's 20,000
 		Assert.Contains("text Kills: 2", shown);
-		Assert.Contains("text Win score: 50,000", shown);
-		Assert.Contains("text Highscore: 50,000", shown);
+		Assert.Contains("text Win score: 45,000", shown);
+		Assert.Contains("text Highscore: 45,000", shown);
 		Assert.True(Visible("Medal"));
 		Assert.True(Visible("New highscore"));
 		Assert.DoesNotContain("Go to fun park", Session.Controls());  // no ticket taken
@@ -126,12 +147,12 @@ public class LevelJobTests : IDisposable
 	[Fact]
 	public void Loss_ShowsTheNextLevelLayoutByStoreState()
 	{
-		string file = SaveFile(("lvl_Forest_4_isUnlocked", 1));
-		string output = Session.RunOn(file, ToForest(4, "wait 2.5", "press Launch", "wait 1", "press Launch", "wait 0.1",
+		string file = SaveFile(("lvl_Forest_3_isUnlocked", 1));  // its prince is never hit: lost
+		string output = Session.RunOn(file, ToForest(3, "wait 2.5", "press Launch", "wait 1", "press Launch", "wait 0.1",
 			"hit Pebble 1 Pebble 2", "wait 1", "press Launch", "wait 1", "press Launch", "wait 0.1", "hit Pebble 3 Pebble 4"));
 		output += Until(() => Session.Panels() == "Loose", 6);
-		Assert.Contains("GA page: Full/Android/en/Play/Forest_4/Loose", output);
-		Assert.Contains("GA event: Full/Android/en/Play/Forest_4/ingame/loose/Forest_4/0", output);
+		Assert.Contains("GA page: Full/Android/en/Play/Forest_3/Loose", output);
+		Assert.Contains("GA event: Full/Android/en/Play/Forest_3/ingame/loose/Forest_3/0", output);
 		string shown = Session.Show();
 		Assert.Contains("text Next locked: Finish this level to open the next one", shown);
 		Assert.DoesNotContain("Next level", Session.Controls());
@@ -143,7 +164,7 @@ public class LevelJobTests : IDisposable
 		Until(() => !Session.Controls().Contains("Unlock all levels"), 6);
 		GoogleIAB.TestSetPurchaseAnswer(false);
 		Session.More("press Next level", "wait 1");
-		Assert.Equal("Forest_5", Application.loadedLevelName);
+		Assert.Equal("Forest_4", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -199,9 +220,12 @@ public class LevelJobTests : IDisposable
 	[Fact]
 	public void FunPark_PicksFlowersFollowsThePebbleAndSavesTheTicketScore()
 	{
-		Session.Run("load funpark_1", "wait 2.5", "press Launch", "wait 0.3");
+		Session.Run("load funpark_1", "wait 6.5");  // past the tour
+		Vector3 hovering = At("Flower 2");
+		Session.More("press Launch", "wait 0.3");
 		Vector3 view = Camera.main.transform.position;
 		Assert.True(view.x > 20 && view.y < -10);  // from (0,0) toward the pebble near (35,-25)
+		Assert.NotEqual(hovering, At("Flower 2"));  // a hovering flower bobs
 		string shown = Session.More("enter Pebble 1 Flower 1", "enter Pebble 1 Special flower 1", "show");
 		Assert.Contains("text Score popup(Clone): 1,000", shown);
 		Assert.Contains("text Score popup(Clone): 20,000", shown);
@@ -289,11 +313,22 @@ public class LevelJobTests : IDisposable
 		Session.More("wait 0.2");
 		Assert.Equal(after, Camera.main.transform.position);  // the jitter is over
 
-		Session.More("load funpark_1", "wait 2.5");
-		Assert.Equal("InGame", Session.Panels());
+		Session.More("load funpark_1", "wait 3.5");
+		Vector3 toured = Camera.main.transform.position;
+		Assert.True(toured.x > 15 && toured.y < -10);  // the tour's first point: the spawn point
+		Assert.Equal("", Session.Panels());
+		Until(() => Session.Panels() == "InGame", 3.5f);
+		Session.More("press Pause", "press Replay", "wait 0.5");  // the tour left the mover off; a replay hands it back
 		Session.More("swipe -200", "wait 1");
 		Assert.InRange(Camera.main.transform.position.y, 25f, 40f);
 		Session.More("swipe 400", "wait 1");
+		Assert.Equal(0f, Camera.main.transform.position.y, 1);
+		for (int i = 0; i <= 10; i++)  // 20 pixels down from elsewhere: a drag measures from its own first touch
+		{
+			Engine.SetTouches(new Touch(new Vector2(200, 320 - 2 * i), i == 0 ? TouchPhase.Began : TouchPhase.Moved, new Vector2(0, i == 0 ? 0 : -2)));
+			Program.Frames(1);
+		}
+		Session.More("wait 1");
 		Assert.Equal(0f, Camera.main.transform.position.y, 1);
 	}
 
@@ -301,12 +336,12 @@ public class LevelJobTests : IDisposable
 	public void Progress_IsReadBackOnTheNextRun()
 	{
 		string file = SaveFile();
-		Session.RunOn(file, ToForest(1, "wait 3", "touch", "wait 0.5", "press Launch"));
+		Session.RunOn(file, ToForest(1, "wait 3", "touch", "wait 0.5", "press Launch", "wait 0.1", "hit Pebble 1 Prince 1 Body"));
 		string output = Until(() => State() is WinState, 11);
-		Assert.Contains("GameCenter: Save 'Forest', score '10000'", output);
+		Assert.Contains("GameCenter: Save 'Forest', score '20000'", output);
 
 		string shown = Session.RunOn(file, Session.ToMenu.Concat(new[] { "press Play", "wait 1", "show", "press Forest", "wait 1", "show" }).ToArray());
-		Assert.Contains("text Total Score: Total score 10,000", shown);
+		Assert.Contains("text Total Score: Total score 20,000", shown);
 		Assert.Contains("text Level Number: 2", shown);
 		Assert.Contains("text Level Enemies: 0/2", shown);
 	}
@@ -371,11 +406,11 @@ public class LevelJobTests : IDisposable
 		Session.Run("load Forest_4", "wait 2.5", "press Launch", "wait 0.1");
 		string shown = Session.More("hit Pebble 1 Monster 1 Body", "hit Monster 1 Horn Monster 2 Body", "hit Monster 2 Eye Monster 3 Body",
 			"hit Monster 3 Horn Prince 1 Crown", "hit Prince 1 Crown Prince 1 Body", "show");
-		Assert.Contains("text Score popup(Clone): 3x10,000", shown);  // the eye of a monster killed at 2x
+		Assert.Contains("text Score popup(Clone): 3x5,000", shown);  // the eye of a monster killed at 2x
 		Assert.Contains("text Score popup(Clone): 4x250", shown);  // a crown knocked off by a part at 3x
 		Assert.Null(Program.Find("Prince 1 Crown").transform.parent);
 		Assert.False(Program.Find("Prince 1").GetComponent<Monster>().isKilled);
-		Assert.Contains("text Score: 61,000", shown);
+		Assert.Contains("text Score: 31,000", shown);
 	}
 }
 

@@ -110,7 +110,7 @@ public class MenuJobTests : IDisposable
 			PlayerPrefs.SetInt("Tickets_1_Unlocked", 1);
 		});
 		string output = Menu(file, "press Reset");
-		Assert.Contains("/Menu/ResetApplication", output);
+		Assert.Contains("GA page: Full/Android/se/Menu/ResetApplication", output);
 		Assert.Equal("Splash", Application.loadedLevelName);
 		Assert.Equal("se", PlayerPrefs.GetString("DEFAULT_LANGUAGE"));
 		Assert.Equal("GAME", PlayerPrefs.GetString("APP_TYPE"));
@@ -187,10 +187,10 @@ public class MenuJobTests : IDisposable
 		string output = Session.More("press Video");
 		Assert.Contains("GA page: Full/Android/en/Menu/Video/Forest", output);
 		Assert.Contains("OpenURL: https://www.youtube.com/watch?v=YOUR_FOREST_VIDEO_ID", output);
-		Session.More("key Escape");
+		Session.More("swipe 0 -300", "key Escape");
 		Assert.Equal("World", Session.Panels());
 
-		// The grid pages by a sideways drag: level 11 heads the second page.
+		// The grid opens again on its first page and pages by a sideways drag: level 11 heads the second page.
 		output = Session.More("press Forest", "wait 1", "swipe 0 -300", "press Level 1", "wait 1");
 		Assert.Contains("Load Level: Forest_11", output);
 		Assert.Equal("Forest_11", Application.loadedLevelName);
@@ -282,6 +282,8 @@ public class MenuJobTests : IDisposable
 		Assert.Contains("GA page: Full/Android/en/Menu/MainMenu/Twitter/Post/Success", output);
 		Assert.Contains("GA page: Full/Android/en/Menu/Rate", output);
 		Assert.Contains("Review prompt: Rate the game", output);
+		Session.More("press Like");
+		Assert.DoesNotContain("Facebook", Session.Controls());  // the second tap closes them
 	}
 
 	[Fact]
@@ -342,6 +344,7 @@ public class MenuJobTests : IDisposable
 		{
 			Session.Run("wait 0.1");
 			PlayerPrefs.DeleteAll();
+			Session.ForgetLanguage();  // a new install
 			Application.systemLanguage = c.Key;
 			string output = Session.More("load Splash", "wait 0.1");
 			Assert.Equal(c.Value, PlayerPrefs.GetString("DEFAULT_LANGUAGE"));

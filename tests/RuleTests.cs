@@ -165,7 +165,7 @@ public class RuleTests
 
 			scores.AddScore(ScoreManager.PointType.MedalOfHonor);
 			Assert.Equal(65500, scores.Score);
-			Assert.Equal(ScoreManager.PointType.PrinceMonsterDie, ScoreManager.GetPointByMonsterType(MonsterType.Normal));
+			Assert.Equal(ScoreManager.PointType.NormalMonsterDie, ScoreManager.GetPointByMonsterType(MonsterType.Normal));
 			Assert.Equal(ScoreManager.PointType.PebbleLeft, ScoreManager.GetPointByMonsterType(MonsterType.Pebble));
 
 			Session.More("wait 0.6");
@@ -173,6 +173,14 @@ public class RuleTests
 			Session.More("wait 0.2");
 			Assert.Equal(Vector3.zero, PopupAt(2).transform.localScale);	// shown 1 s × 0.7
 			Popup(3, "4x10,000", Color.green, 2f);
+
+			scores.ResetScore();	// the pool starts again from the first popup
+			scores.AddScore(new Vector3(5, 0, 0), ScoreManager.PointType.PrinceMonsterDie, 0);
+			Session.More("wait 1");
+			scores.ResetScore();
+			scores.AddScore(new Vector3(6, 0, 0), ScoreManager.GetPointByMonsterType(MonsterType.Normal), 0);
+			Session.More("wait 0.7");
+			Popup(6, "5,000", Color.yellow, 0.8f);	// the popup's earlier delay (1.5 s) no longer hides it
 		}
 		finally
 		{
@@ -360,7 +368,7 @@ public class RuleTests
 	/// <summary>A fresh fun park past its panorama, its front pebble launched and then held still where it is.</summary>
 	static GameComponent LaunchInFunPark()
 	{
-		Session.Run("load funpark_1", "wait 2.5");
+		Session.Run("load funpark_1", "wait 6.5");
 		GameComponent game = Object.FindObjectOfType(typeof(GameComponent)) as GameComponent;
 		Assert.IsType<Play>(game.stateMachine.GetCurrentState());
 		Pebble pebble = Program.Find("Pebble 1").GetComponent<Pebble>();
@@ -522,6 +530,7 @@ public class RuleTests
 	public void PhrasesFallBackToTheirKey()
 	{
 		Engine.Reset();
+		Session.ForgetLanguage();
 		Assert.Equal("en", Localization.CurrentLanguage);
 		Localization.CurrentLanguage = "de";
 		Localization.LoadLanguage(Localization.CurrentLanguage);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,9 +19,16 @@ public static class Session
 	public static string RunOn(string prefsFile, params string[] commands)
 	{
 		Localization.isReady = false;
+		ForgetLanguage();
 		GoogleIAB.TestSetPurchaseAnswer(false);
 		IAPSamsung.TestSetPurchaseAnswer(false);
 		return Capture(() => { Program.Start(prefsFile); Execute(commands); });
+	}
+
+	/// <summary>Drops the language Localization keeps, as a new start of the program would.</summary>
+	public static void ForgetLanguage()
+	{
+		typeof(Localization).GetField("language", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	/// <summary>Starts a fresh game with its PlayerPrefs in memory and runs the commands; returns all that was printed.</summary>
