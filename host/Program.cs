@@ -93,7 +93,7 @@ public static class Program
 					Console.WriteLine("usage: swipe DY [DX]");
 					break;
 				}
-				Swipe(dx, dy);
+				Swipe(dx, dy, new Vector2(Screen.width / 2, Screen.height / 2));
 				break;
 			case "hit":
 			case "enter":
@@ -115,10 +115,9 @@ public static class Program
 		return true;
 	}
 
-	/// <summary>A one-finger drag over ten frames, DX and DY pixels in all, from the middle of the screen.</summary>
-	static void Swipe(float dx, float dy)
+	/// <summary>A one-finger drag over ten frames, DX and DY pixels in all, from the given point (the command's: the middle of the screen).</summary>
+	public static void Swipe(float dx, float dy, Vector2 at)
 	{
-		Vector2 at = new Vector2(Screen.width / 2, Screen.height / 2);
 		for (int i = 0; i <= 10; i++)
 		{
 			Vector2 delta = i == 0 ? Vector2.zero : new Vector2(dx / 10, dy / 10);

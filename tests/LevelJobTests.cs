@@ -323,11 +323,7 @@ public class LevelJobTests : IDisposable
 		Assert.InRange(Camera.main.transform.position.y, 25f, 40f);
 		Session.More("swipe 400", "wait 1");
 		Assert.Equal(0f, Camera.main.transform.position.y, 1);
-		for (int i = 0; i <= 10; i++)  // 20 pixels down from elsewhere: a drag measures from its own first touch
-		{
-			Engine.SetTouches(new Touch(new Vector2(200, 320 - 2 * i), i == 0 ? TouchPhase.Began : TouchPhase.Moved, new Vector2(0, i == 0 ? 0 : -2)));
-			Program.Frames(1);
-		}
+		Program.Swipe(0, -20, new Vector2(200, 320));  // 20 pixels down from elsewhere: a drag measures from its own first touch
 		Session.More("wait 1");
 		Assert.Equal(0f, Camera.main.transform.position.y, 1);
 	}
