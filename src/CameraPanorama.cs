@@ -20,6 +20,7 @@ public class CameraPanorama : MonoBehaviour, IState
 	private IGame _game;
 	private IState _playState;
 	private CameraMover cameraMover;
+	private bool moverWasEnabled;
 
 	private Vector3 currentTarget = Vector3.zero;
 	private GameObject ingameMenu;
@@ -62,7 +63,9 @@ public class CameraPanorama : MonoBehaviour, IState
 			}
 		}
 		
-		// CameraMover is disabled so that it does not fight the tour over the camera position.
+		// CameraMover is disabled so that it does not fight the tour over the camera position;
+		// Complete hands it back as the level left it (on in fun parks, off elsewhere).
+		moverWasEnabled = cameraMover.enabled;
 		cameraMover.enabled = false;
 		
 		cameraTransform = cameraMover.transform;
@@ -118,6 +121,7 @@ public class CameraPanorama : MonoBehaviour, IState
 	private void Complete()
 	{
 		_isReady = true;
+		cameraMover.enabled = moverWasEnabled;
 
 		// enable ingame - shows up
 		if (ingameMenu != null)

@@ -318,8 +318,7 @@ public class LevelJobTests : IDisposable
 		Assert.True(toured.x > 15 && toured.y < -10);  // the tour's first point: the spawn point
 		Assert.Equal("", Session.Panels());
 		Until(() => Session.Panels() == "InGame", 3.5f);
-		Session.More("press Pause", "press Replay", "wait 0.5");  // the tour left the mover off; a replay hands it back
-		Session.More("swipe -200", "wait 1");
+		Session.More("swipe -200", "wait 1");  // the tour hands the mover back
 		Assert.InRange(Camera.main.transform.position.y, 25f, 40f);
 		Session.More("swipe 400", "wait 1");
 		Assert.Equal(0f, Camera.main.transform.position.y, 1);
