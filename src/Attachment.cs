@@ -158,7 +158,7 @@ public class Attachment : MonoBehaviour
 			noHitBodies.Add(projectile.gameObject);
 			Vector3 direction = new Vector3(_transform.localPosition.x, _transform.localPosition.y, 0f);
 			direction.Normalize();
-			Projectile newProjectile = BlowOff(Vector3.zero, typeof(Projectile)) as Projectile;
+			Projectile newProjectile = BlowOff(direction, typeof(Projectile)) as Projectile;
 			// Each part knocked loose raises the chain by one, e.g. a chain-2 pebble frees a
 			// chain-3 part.
 			newProjectile.chain = projectile.chain + 1;

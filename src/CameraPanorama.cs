@@ -110,7 +110,7 @@ public class CameraPanorama : MonoBehaviour, IState
 	
 	private bool IsLastTarget()
 	{
-		return currentPathId == path.Length - 1;
+		return currentPathId >= path.Length - 1;
 	}
 
 	public bool IsComplete
@@ -141,7 +141,6 @@ public class CameraPanorama : MonoBehaviour, IState
 		{
 			if (!IsLastTarget())
 				SetLastTarget();
-			return;
 		}
 		
 		if (internalState == InternalState.Moving)

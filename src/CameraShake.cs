@@ -14,6 +14,8 @@ public class CameraShake : MonoBehaviour {
 	
 	float shakeAmount = .3f;
 	
+	Vector3 shakeOffset = Vector3.zero;
+	
 	void Start()
 	{
 		cameraMover = GetComponent<CameraMover>();
@@ -35,10 +37,11 @@ public class CameraShake : MonoBehaviour {
 			return;
 		}
 	
-		Vector3 originalPos = camera.transform.localPosition;
+		Vector3 originalPos = camera.transform.localPosition - shakeOffset;
 		
 		Vector3 calcShake = originalPos + (Random.insideUnitSphere * shakeAmount);
 		calcShake.z = camera.transform.localPosition.z;
+		shakeOffset = calcShake - originalPos;
 		
 		camera.transform.localPosition = calcShake;
 			
@@ -47,6 +50,8 @@ public class CameraShake : MonoBehaviour {
 	void Completed()
 	{
 		isActive = false;
+		camera.transform.localPosition -= shakeOffset;
+		shakeOffset = Vector3.zero;
 	}
 	
 	public void ShakePebbleCollision()

@@ -10,7 +10,7 @@ public class EnvironmentDustParticles : MonoBehaviour {
 		// Runs the emitter ahead in 25 steps, so dust is already showing on the first frame.
 		for(float i = 0; i < 5f; i+=.2f)
 		{
-			emitter.Simulate(i);
+			emitter.Simulate(.2f);
 		}
 	}
 }

@@ -162,7 +162,7 @@ public class GejserWater : MonoBehaviour {
 			
 			sprite.PlayAnim("Off");
 			
-			if(audio != null)
+			if(audio != null && soundEnabled)
 			{
 				StopCoroutine("fadeSound");
 				StartCoroutine("fadeSound", 0f);

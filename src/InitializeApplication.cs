@@ -37,16 +37,16 @@ public class InitializeApplication : MonoBehaviour {
     IEnumerator FixMenu() {
         // remove unused icons and items
         for (int i = startScreenMainAnimator.popUpAnimations.Count - 1; i >= 0; i--) {
-            if (startScreenMainAnimator.popUpAnimations[i].name.Contains("GameCenter")) {
+            if (startScreenMainAnimator.popUpAnimations[i] == null) {
+                startScreenMainAnimator.popUpAnimations.RemoveAt(i);
+            }
+            else if (startScreenMainAnimator.popUpAnimations[i].name.Contains("GameCenter")) {
                 Destroy(startScreenMainAnimator.popUpAnimations[i]);
                 startScreenMainAnimator.popUpAnimations.RemoveAt(i);
             }
             else if (PublishVersion.appType == PublishVersion.VERSION.FREE &&
                 startScreenMainAnimator.popUpAnimations[i].name.Contains("Buy")) {
                 Destroy(startScreenMainAnimator.popUpAnimations[i]);
-                startScreenMainAnimator.popUpAnimations.RemoveAt(i);
-            }
-            else if (startScreenMainAnimator.popUpAnimations[i] == null) {
                 startScreenMainAnimator.popUpAnimations.RemoveAt(i);
             }
         }

@@ -63,7 +63,11 @@ public class LoadingLevel : MonoBehaviour
 	
 	IEnumerator waitToDestroy(float delay)
 	{
-		yield return new WaitForSeconds(delay);
+		float timeStamp = Time.realtimeSinceStartup;
+		while(Time.realtimeSinceStartup < timeStamp + delay)
+		{
+			yield return null;
+		}
 		Destroy(gameObject);
 	}
 	

@@ -6,11 +6,9 @@ public class MovieObject : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        // playAutomatically is set before the null check, so this throws when there is no
-        // Animation component.
-        animation.playAutomatically = false;
         if (animation != null && animation.clip != null)
         {
+            animation.playAutomatically = false;
             // The event sits at the clip end, so AnimationDone fires once playback finishes.
             AnimationEvent animEvent = new AnimationEvent();
             animEvent.functionName = "AnimationDone";

@@ -58,7 +58,7 @@ public class PebbleMoveUpInLineState : IState
 
         if(delayTimer > _delay) {
             // At speed 6, a 0.5 unit snap radius covers a frame up to about 0.08 s long.
-            _transform.Translate(moveDirection * moveSpeed * Time.smoothDeltaTime, Space.Self);
+            _transform.Translate(moveDirection * moveSpeed * Time.smoothDeltaTime, Space.World);
         
             if(Vector3.Distance(_transform.position, _moveToPosition) < 0.5f) {
                 _transform.position = new Vector3(_moveToPosition.x, _moveToPosition.y, _transform.position.z);

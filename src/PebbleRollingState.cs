@@ -80,6 +80,8 @@ public class PebbleRollingState : MonoBehaviour, IState {
     {
         movingAngle = 0f;
         oldXSpeed = 0f;
+        isInvisibleTime = 0f;
+        isInactiveTime = 0f;
         pebble.IsAttacking = true;
         this.gameObject.layer = LayerMask.NameToLayer("PebbleInPlay");
         collided = false;
@@ -247,7 +249,7 @@ public class PebbleRollingState : MonoBehaviour, IState {
         if (rollingCounter < 0 && collision.contacts.Length > 0) {
             if (pebble.rigidbody.angularVelocity.magnitude > 5) {
                 rollingCounter = 0.1f;
-                GameObject dustField = PrefabManager.Instance.ParticleDustPool.Aquire();
+                GameObject dustField = PrefabManager.Instance.ParticleDustPool.Aquire(collision.contacts[0].point, Quaternion.identity);
                 dustField.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
             }
         }

@@ -23,7 +23,7 @@ public class PickAllFlowers : IWinCondition
 		{
 			if (spawnPoint.spawns.Length > 0)
 			{
-				return true;
+				return false;
 			}
 		}
 		return false;

@@ -30,11 +30,10 @@ public class PupilAnimator : MonoBehaviour {
     }
 
     private void SetNewMovePoint() {
-        // The z part adds _initialPosition.z a second time.
         _currentMovePoint = _initialPosition + new Vector3(
             (Random.value * 2 - 1) * _radius,
             (Random.value * 2 - 1) * _radius,
-            _initialPosition.z);
+            0f);
 
         _timer = Random.Range(_minIdleTime, _maxIdleTime);
     }

@@ -32,6 +32,7 @@ public class TicketFoundScreen : MonoBehaviour
 		
 		timeStamp = Time.realtimeSinceStartup;
 		changingScreen = false;
+		canContinue = false;
 		
 		SoundEffectPlayer.Instance.PlayWithCooldown(0, pickupSound, SoundEffectChannels.Others);
 	}

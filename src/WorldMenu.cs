@@ -103,11 +103,13 @@ public class WorldMenu : MonoBehaviour, IPageable
 	}
 	
 	/// <summary>
-	/// Covers the case where localization was never ready while this menu existed.
+	/// Unhooks the static events; the localization one covers the case where localization was never
+	/// ready while this menu existed.
 	/// </summary>
 	void OnDestroy()
 	{
 		Localization.OnLocalized -= OnLocalized;
+		GameBuyAPI.storeUnlockUpdateEvent -= StoreViewUpdate;
 	}
 	
 	void OnLocalized()

@@ -232,7 +232,14 @@ public class LevelJobTests : IDisposable
 		Assert.Contains("text Score: 21,000", shown);
 		Assert.False(Visible("Flower 1"));
 
-		string output = Until(() => State() is WinFlowerPark, 11);
+		string output = "";
+		for (int i = 0; i < 2; i++)  // with flowers left the park plays on through its last pebble
+		{
+			Until(() => Camera.main.GetComponent<CameraMover>().enabled && Session.Controls().Contains("Launch"), 11);  // the round hands the camera back
+			Assert.IsType<Play>(State());
+			output += Session.More("press Launch");
+		}
+		output += Until(() => State() is WinFlowerPark, 11);
 		Assert.Contains("GameCenter: Save 'Funpark', score '21000'", output);
 		Assert.Contains("GA event: Full/Android/en/Play/funpark_1/ingame/win/funpark_1/21000", output);
 		Assert.Equal(21000, TicketVO.Score(1));
@@ -301,7 +308,9 @@ public class LevelJobTests : IDisposable
 		Assert.Equal(30f, Camera.main.orthographicSize);
 		Vector3 still = Camera.main.transform.position;
 		var shaken = new List<Vector3>();
+		Vector3 contact = (At("Pebble 1") + At("Pebble 2")) / 2;
 		Session.More("hit Pebble 1 Pebble 2");
+		Assert.Equal(contact, At("Dust puff"));  // the spinning pebble's dust shows where it struck
 		for (int i = 0; i < 5; i++)
 		{
 			Session.More("wait 0.02");
@@ -312,6 +321,7 @@ public class LevelJobTests : IDisposable
 		Vector3 after = Camera.main.transform.position;
 		Session.More("wait 0.2");
 		Assert.Equal(after, Camera.main.transform.position);  // the jitter is over
+		Assert.True(Vector3.Distance(still, after) < 0.001f);  // and the camera back where it stood
 
 		Session.More("load funpark_1", "wait 3.5");
 		Vector3 toured = Camera.main.transform.position;

@@ -235,7 +235,7 @@ public class RuleTests
 		level = Object.FindObjectOfType(typeof(Level)) as Level;
 		FlowerManager flowers = level.GetComponent<FlowerManager>();
 		Assert.IsType<PickAllFlowers>(level.winCondition);
-		Assert.True(level.winCondition.CheckWin());	// pebbles left to play
+		Assert.False(level.winCondition.CheckWin());	// flowers left, and pebbles to play
 		Assert.False(level.winCondition.CheckLoss());
 		foreach (Pebble p in level.pebbles)
 			p.transform.parent = null;	// launched
@@ -342,10 +342,12 @@ public class RuleTests
 	public void FunParkRoundEndsOnTimeoutFlowersOrLeavingTheScreen()
 	{
 		GameComponent game = LaunchInFunPark();
+		CameraMover mover = Camera.main.GetComponent<CameraMover>();
 		Session.More("wait 6", "enter Flower 1 Pebble 1", "wait 9.5");
-		Assert.IsType<Play>(game.stateMachine.GetCurrentState());	// the flower restarted the 8 s timeout
+		Assert.False(mover.enabled);	// the flower restarted the 8 s timeout
 		Session.More("wait 1");
-		Assert.IsType<WinFlowerPark>(game.stateMachine.GetCurrentState());	// and the pebble on screen got 2 s more
+		Assert.True(mover.enabled);	// and the pebble on screen got 2 s more: the round hands the camera back
+		Assert.IsType<Play>(game.stateMachine.GetCurrentState());	// flowers and pebbles are left
 
 		game = LaunchInFunPark();
 		Session.More("wait 1");
@@ -360,9 +362,9 @@ public class RuleTests
 		Session.More("wait 1");
 		Program.Find("Pebble 1").transform.position = Vector3.one * 10000;
 		Session.More("wait 0.8");
-		Assert.IsType<Play>(game.stateMachine.GetCurrentState());
+		Assert.False(Camera.main.GetComponent<CameraMover>().enabled);
 		Session.More("wait 0.5");
-		Assert.IsType<WinFlowerPark>(game.stateMachine.GetCurrentState());	// about a second after leaving the screen
+		Assert.True(Camera.main.GetComponent<CameraMover>().enabled);	// about a second after leaving the screen
 	}
 
 	/// <summary>A fresh fun park past its panorama, its front pebble launched and then held still where it is.</summary>
