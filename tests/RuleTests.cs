@@ -358,13 +358,14 @@ public class RuleTests
 		Session.More("wait 1");
 		Assert.IsType<WinFlowerPark>(game.stateMachine.GetCurrentState());	// 1 s to the timeout, then 2 s
 
-		game = LaunchInFunPark();
+		LaunchInFunPark();
+		mover = Camera.main.GetComponent<CameraMover>();
 		Session.More("wait 1");
 		Program.Find("Pebble 1").transform.position = Vector3.one * 10000;
 		Session.More("wait 0.8");
-		Assert.False(Camera.main.GetComponent<CameraMover>().enabled);
+		Assert.False(mover.enabled);
 		Session.More("wait 0.5");
-		Assert.True(Camera.main.GetComponent<CameraMover>().enabled);	// about a second after leaving the screen
+		Assert.True(mover.enabled);	// about a second after leaving the screen
 	}
 
 	/// <summary>A fresh fun park past its panorama, its front pebble launched and then held still where it is.</summary>
