@@ -13,7 +13,7 @@ public class Attacker : MonoBehaviour
 	
 	private float powerModifier = 1;
 	
-	private Projectile[] list;
+	private Projectile[] projectiles;
 	
 	/// <summary>
 	/// Start this instance.
@@ -31,15 +31,15 @@ public class Attacker : MonoBehaviour
 				break;
 		}
 
-		list = new Projectile[numProjectiles];
+		projectiles = new Projectile[numProjectiles];
 		for(int i = 0; i < numProjectiles; i++)
 		{
 			// Projectiles are made once at (1000,1000,1000) as kinematic bodies and reused by
 			// Restart and Fire.
-			list[i] = Instantiate(projectilePrefab, Vector3.one * 1000, Quaternion.identity) as Projectile;
+			projectiles[i] = Instantiate(projectilePrefab, Vector3.one * 1000, Quaternion.identity) as Projectile;
 			float r = Random.Range(minSize, maxSize);
-			list[i].transform.localScale = new Vector3(r, r, 1);
-			list[i].rigidbody.isKinematic = true;
+			projectiles[i].transform.localScale = new Vector3(r, r, 1);
+			projectiles[i].rigidbody.isKinematic = true;
 		}
 	}
 	
@@ -51,11 +51,11 @@ public class Attacker : MonoBehaviour
 		for(int i = 0; i < numProjectiles; i++)
 		{
 			float r = Random.Range(minSize, maxSize);
-			list[i].transform.position = Vector3.one * 1000;
-			list[i].transform.localScale = new Vector3(r, r, 1);
-			list[i].rigidbody.isKinematic = true;
-			list[i].OnRestart();
-			foreach(Renderer renderer in list[i].GetComponentsInChildren<Renderer>()) {
+			projectiles[i].transform.position = Vector3.one * 1000;
+			projectiles[i].transform.localScale = new Vector3(r, r, 1);
+			projectiles[i].rigidbody.isKinematic = true;
+			projectiles[i].OnRestart();
+			foreach(Renderer renderer in projectiles[i].GetComponentsInChildren<Renderer>()) {
 				renderer.enabled = false;
 			}
 		}
@@ -73,9 +73,9 @@ public class Attacker : MonoBehaviour
 		position.z = 2;
 		for(int i = 0; i < numProjectiles; i++)
 		{		
-			list[i].rigidbody.isKinematic = false;
-			list[i].rigidbody.velocity = Vector3.zero;
-			list[i].transform.position = position;
+			projectiles[i].rigidbody.isKinematic = false;
+			projectiles[i].rigidbody.velocity = Vector3.zero;
+			projectiles[i].transform.position = position;
 			float s = Random.Range(minSpread, maxSpread);
 			// The spread angle is in degrees and 0.0174532925 converts it to radians. For example,
 			// 90 gives the direction (0,1,0).
@@ -83,18 +83,18 @@ public class Attacker : MonoBehaviour
 			normVect.Normalize();
 			
 			normVect *= Random.Range(minHeight, maxHeight) * powerModifier;
-			list[i].rigidbody.AddForce(normVect, ForceMode.Impulse);
+			projectiles[i].rigidbody.AddForce(normVect, ForceMode.Impulse);
 			
 			// Int Random.Range(0, 2) returns 0 or 1, so the spin direction is picked with even
 			// odds.
 			Vector3 unit = (Random.Range(0, 2) == 0 ? Vector3.forward: Vector3.back);
 			float rotation = Random.Range(2, 10);
-			list[i].rigidbody.AddTorque(unit * rotation, ForceMode.Impulse);
+			projectiles[i].rigidbody.AddTorque(unit * rotation, ForceMode.Impulse);
 			
-			list[i].OnAttack();
+			projectiles[i].OnAttack();
 		}
 		// The same array is returned on every call, so the caller gets the pooled objects, not
 		// copies.
-		return list;
+		return projectiles;
 	}
 }

@@ -209,8 +209,8 @@ public class Body : MonoBehaviour
 				case AttachmentType.Normal:
 					// Layer 12 marks a part that is still active; on any other layer it is hidden
 					// instead of thrown.
-					bool isFlying = attachment.gameObject.layer == 12;
-					if(isFlying)
+					bool isActivePart = attachment.gameObject.layer == 12;
+					if(isActivePart)
 					{
 						Projectile newProjectile = attachment.BlowOff(typeof(Projectile));
             			attachment.enabled = false;

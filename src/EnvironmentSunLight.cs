@@ -14,7 +14,7 @@ public class EnvironmentSunLight : MonoBehaviour {
 	float startXPos = 0.0f;
 	float startXScale = 0.0f;
 	
-	float time = 0f;
+	float fadeLevel = 0f;
 	
 	
 	float currentModifier = 0f;
@@ -26,8 +26,8 @@ public class EnvironmentSunLight : MonoBehaviour {
 	
 		sprite = GetComponent<PackedSprite>();
 		
-		// time is the fade level, clamped between 0 and 0.8 in FixedUpdate.
-		time = Random.Range(.4f, 0.8f);
+		// The fade level is clamped between 0 and 0.8 in FixedUpdate.
+		fadeLevel = Random.Range(.4f, 0.8f);
 		
 		startXPos = transform.position.x;
 		startXScale = transform.localScale.x;
@@ -71,7 +71,7 @@ public class EnvironmentSunLight : MonoBehaviour {
 		
 		// Waits until the ray has nearly faded out before moving it, so the jump to a new spot
 		// cannot be seen.
-		while(time > .05f)
+		while(fadeLevel > .05f)
 		{
 			yield return new WaitForSeconds(0f);
 		}
@@ -98,8 +98,8 @@ public class EnvironmentSunLight : MonoBehaviour {
 
 	void FixedUpdate ()
 	{	
-		time = Mathf.Clamp(time + Time.fixedDeltaTime * currentInterpolationDirection, 0f, .8f);
+		fadeLevel = Mathf.Clamp(fadeLevel + Time.fixedDeltaTime * currentInterpolationDirection, 0f, .8f);
 		
-		sprite.SetColor(Color.Lerp(fadeColor, fullColor, time));
+		sprite.SetColor(Color.Lerp(fadeColor, fullColor, fadeLevel));
 	}
 }

@@ -38,32 +38,30 @@ public static class MessageService
 		foreach(PebbleRollingState state in Object.FindObjectsOfType(typeof(PebbleRollingState)) as PebbleRollingState[])
 			state.audio.volume = enabled ? 1f : 0f;
 		
-		// The flag passed to SetChannelMuted is the same "enabled" value, so the meaning of true
-		// depends on how SetChannelMuted reads it.
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterLaugh, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleTalk, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.StartRolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.MonsterLaugh, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.MonsterTalk, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.PebbleTalk, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.StartRolling, enabled);
 		
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleCollision, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.StartRolling, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleCollision_OtherPebble, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.ProjectileBreak, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.AttachmentBlowOff, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Explosion, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.LaunchSound, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.DescendSound, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.BoingSound, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.TaftSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.PebbleCollision, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.StartRolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.Rolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.PebbleCollision_OtherPebble, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.ProjectileBreak, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.AttachmentBlowOff, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.Explosion, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.LaunchSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.DescendSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.BoingSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.TaftSound, enabled);
 		
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.SpeedFlowerBoostSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.SpeedFlowerBoostSound, enabled);
 		
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Pickup, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.Pickup, enabled);
 		
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterKilled, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.MonsterKilled, enabled);
 		
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Explosion, enabled);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.Explosion, enabled);
 		
 		// Flowers, geysers and pipes handle their own audio, so each type is switched through its
 		// own method.

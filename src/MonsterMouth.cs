@@ -10,8 +10,8 @@ public class MonsterMouth : MonoBehaviour
 	/// strings.
 	/// </summary>
 	private string stateNormal = "animation";
-	private string eyeStateOpen = "laugh";
-	private string eyeStateAngry = "scream";
+	private string stateLaugh = "laugh";
+	private string stateScream = "scream";
 	
 	void Start()
 	{
@@ -21,7 +21,7 @@ public class MonsterMouth : MonoBehaviour
 	
 	public void StartExtraAnimation(bool isHappy)
 	{
-		ChangeState(isHappy ? eyeStateOpen : eyeStateAngry);
+		ChangeState(isHappy ? stateLaugh : stateScream);
 	}
 	
 	public void StopExtraAnimation()

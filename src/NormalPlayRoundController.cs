@@ -43,7 +43,7 @@ public class NormalPlayRoundController : IRoundController
 
         foreach (var monster in _monsters)
         {
-            monster.onKilled += OnMonsterHit;
+            monster.onKilled += OnMonsterKilled;
         }
     }
 
@@ -89,20 +89,20 @@ public class NormalPlayRoundController : IRoundController
         StartRound();
     }
 
-    void OnMonsterHit(Monster m1)
+    void OnMonsterKilled(Monster m1)
     {
-        // kingAlive turns true as soon as any other monster is not a King. Input is removed only
+        // nonKingLeft turns true as soon as any other monster is not a King. Input is removed only
         // when none is left.
-        bool kingAlive = false;
+        bool nonKingLeft = false;
         foreach (var m2 in _monsters)
         {
             if (m2.type != MonsterType.King && m2 != m1)
             {
-                kingAlive = true;
+                nonKingLeft = true;
                 break;
             }
         }
-        if (!kingAlive)
+        if (!nonKingLeft)
         {
             removePebbleInput();
         }

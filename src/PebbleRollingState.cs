@@ -53,7 +53,7 @@ public class PebbleRollingState : MonoBehaviour, IState {
     float movingAngle = 0f;
     public float rollPushAmount = 0f;
 
-    float oldXSpeed = 0f;
+    float oldXDirection = 0f;
 
     float isInvisibleTime = 0f;
     float isInactiveTime = 0f;
@@ -79,7 +79,7 @@ public class PebbleRollingState : MonoBehaviour, IState {
     public void OnEnter()
     {
         movingAngle = 0f;
-        oldXSpeed = 0f;
+        oldXDirection = 0f;
         isInvisibleTime = 0f;
         isInactiveTime = 0f;
         pebble.IsAttacking = true;
@@ -210,18 +210,18 @@ public class PebbleRollingState : MonoBehaviour, IState {
         // Reversing horizontal direction resets the build-up, so push restarts after a bounce
         // back.
         if (pebble.rigidbody.velocity.x > 0) {
-            if(oldXSpeed == -1) {
+            if(oldXDirection == -1) {
                 movingAngle = 0;
             }
 
-            oldXSpeed = 1;
+            oldXDirection = 1;
         }
         else if (pebble.rigidbody.velocity.x < 0) {
-            if(oldXSpeed == 1) {
+            if(oldXDirection == 1) {
                 movingAngle = 0;
             }
 
-            oldXSpeed = -1;
+            oldXDirection = -1;
         }
 
         // Extra downward acceleration only while falling and touching ground, scaled by the

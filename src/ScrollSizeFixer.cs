@@ -11,17 +11,17 @@ public class ScrollSizeFixer : MonoBehaviour
 	{
 		this.scrollList = GetComponent<UIScrollList>();
 		// Width of the viewable area in pixels: 250 on a 480x320 screen, 500 on every other size.
-		int padding = 500;
+		int viewableWidth = 500;
 		if(Screen.width == 480 && Screen.height == 320)
 		{
-			padding = 250;
+			viewableWidth = 250;
 		}
 		if(Screen.height > 1000)
 		{
 			Debug.Log("TWEAK FOR IPAD");
 			transform.localPosition = new Vector3(-2,0,0);
 		}
-		scrollList.viewableArea[0]=padding;
+		scrollList.viewableArea[0]=viewableWidth;
 		scrollList.viewableArea[1]=Screen.height;
 	}
 }

@@ -55,10 +55,9 @@ public class SoundEffectPlayer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The flag means "audible": every caller passes false to silence a channel and true to bring it
-	/// back. The setting stays until it is changed.
+	/// False silences a channel and true brings it back. The setting stays until it is changed.
 	/// </summary>
-	public void SetChannelMuted(SoundEffectChannels channel, bool audible)
+	public void SetChannelAudible(SoundEffectChannels channel, bool audible)
 	{
 		GetChannel(channel).volume = audible ? 1f : 0f;
 	}

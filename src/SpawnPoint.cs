@@ -208,10 +208,10 @@ public class SpawnPoint : MonoBehaviour
 		
         // The push direction follows the sign of spawnOffset. Positive sends the pebble left and
         // up along (-1, 0.5, 0) with an impulse of 130.
-        Vector3 leftPosition = (spawnOffset > 0f) ? new Vector3(-1f, 0.5f, 0) : new Vector3(1f, 0.5f, 0);
+        Vector3 pushDirection = (spawnOffset > 0f) ? new Vector3(-1f, 0.5f, 0) : new Vector3(1f, 0.5f, 0);
         Vector3 wiggleDirection = (spawnOffset > 0f) ? Vector3.forward : Vector3.back;
 		
-		pebble.transform.rigidbody.AddForce(leftPosition * 130, ForceMode.Impulse);
+		pebble.transform.rigidbody.AddForce(pushDirection * 130, ForceMode.Impulse);
 		pebble.transform.rigidbody.AddTorque(wiggleDirection * 90, ForceMode.Impulse);
 
         StartCoroutine("MakeReady");

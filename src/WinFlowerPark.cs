@@ -32,12 +32,12 @@ public class WinFlowerPark : MonoBehaviour, IState
         string[] parts = Application.loadedLevelName.Split('_');
 		if(parts[1] != null)
 		{
-			int flowerpart = int.Parse(parts[1]);
+			int ticketId = int.Parse(parts[1]);
 			// The ticket score is read before UpdateScore records this round.
-			ticketScore = TicketVO.Score(flowerpart);
+			ticketScore = TicketVO.Score(ticketId);
 			
 			FlowerManager manager = FindObjectOfType(typeof(FlowerManager)) as FlowerManager;
-			TicketVO.UpdateScore(flowerpart, ScoreManager.Instance.Score, manager.numPickedUp, manager.numSpecialPickedUp);
+			TicketVO.UpdateScore(ticketId, ScoreManager.Instance.Score, manager.numPickedUp, manager.numSpecialPickedUp);
 			GameAPI.Instance.SaveWorldScore("Funpark", TicketVO.ScoreTotal());
 			
 			GoogleAnalyticsPebbleUniverse.LogEvent("Play/" + Application.loadedLevelName,"ingame", "win",Application.loadedLevelName,ScoreManager.Instance.Score);

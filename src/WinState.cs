@@ -26,13 +26,13 @@ public class WinState : MonoBehaviour, IState
 		monsterHandler = (FindObjectOfType(typeof(MonsterHandler)) as MonsterHandler);
 
 
-		int nbrLock = 0;
-		int longestDelay = 0;
+		int pebblesLeft = 0;
+		int longestSpawnList = 0;
 		
 		foreach (SpawnPoint spawnPoint in Object.FindObjectsOfType(typeof(SpawnPoint)) as SpawnPoint[])
 		{
 			// Only the number of spawns is used here, and this count sets the HUD delay.
-			longestDelay = Mathf.Max(longestDelay, spawnPoint.spawns.Length);
+			longestSpawnList = Mathf.Max(longestSpawnList, spawnPoint.spawns.Length);
 			float scoreDelay = 0;
 			foreach (Pebble pebble in spawnPoint.GetOrderedList())
 			{
@@ -44,17 +44,17 @@ public class WinState : MonoBehaviour, IState
 				// Pebbles from one spawn point score 0.7 s apart; different spawn points run at
 				// the same time.
 				scoreDelay += 0.7f;
-				nbrLock++;
+				pebblesLeft++;
 			}
 		}
 		
 		SoundEffectPlayer.Instance.PlayWithCooldown(0.1f, PrefabManager.Instance.pebbleSounds.happy.GetRandom(), SoundEffectChannels.PebbleCelebrate);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterLaugh, false);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk, false);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.MonsterLaugh, false);
+		SoundEffectPlayer.Instance.SetChannelAudible(SoundEffectChannels.MonsterTalk, false);
 		
 		// The saved score adds 5000 for each remaining pebble straight away, matching what the
 		// delayed popups later add to ScoreManager.
-		monsterHandler.levelState.Score = ScoreManager.Instance.Score + nbrLock * 5000;
+		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * 5000;
 		int oldScore = GameSave.Instance.SelectedLevel.Score;
 		// Killing every enemy adds 20000, the MedalOfHonor value.
 		bool allKilled = monsterHandler.levelState.TotalNumberOfMonstersKilled >= GameSave.Instance.SelectedLevel.NumberOfEnemies;
@@ -66,7 +66,7 @@ public class WinState : MonoBehaviour, IState
 			GameSave.Instance.SaveLevel(monsterHandler.levelState);
 		
 		// work it out, longer delay, show hud later and give some extra time
-		float delay = longestDelay == 0 ? 0 : longestDelay * 1.2f + 1.2f;
+		float delay = longestSpawnList == 0 ? 0 : longestSpawnList * 1.2f + 1.2f;
 		// Example: a longest spawn list of 3 gives a delay of 3 × 1.2 + 1.2 = 4.8 seconds before
 		// the HUD appears.
 		StartCoroutine(DelayedHUD(delay, oldScore, allKilled));

@@ -264,9 +264,9 @@ public class WorldMenu : MonoBehaviour, IPageable
 	void GoToFlowerPark()
 	{
 		menu.panelManager.BringIn(MenuController.FlowerParkPanelName);
-		// The sound comes from the scene's UIManager. This local hides the flowerParkButton field.
-		UIManager flowerParkButton = FindObjectOfType(typeof(UIManager)) as UIManager;
-		AudioSource tempSoundSource = flowerParkButton.GetComponent<AudioSource>();
+		// The sound comes from the scene's UIManager.
+		UIManager uiManager = FindObjectOfType(typeof(UIManager)) as UIManager;
+		AudioSource tempSoundSource = uiManager.GetComponent<AudioSource>();
 		tempSoundSource.Play();
 	}
 
