@@ -94,7 +94,7 @@ public class Attachment : MonoBehaviour
 		collider.enabled = true;
 		// A Projectile added by an earlier BlowOff is removed so the part can be hit and blown off
 		// again.
-		Projectile pro = GetComponent<Projectile>() as Projectile;
+		Projectile pro = GetComponent<Projectile>();
 		if(pro != null) Destroy(pro);
 	}
 		
@@ -135,7 +135,7 @@ public class Attachment : MonoBehaviour
 			rigidbody.AddTorque(spinDirection * blowOffSpin, ForceMode.VelocityChange);
 			
 			// The sprite follows its flight direction only when no spin was applied.
-			p.orientToDirection = blowOffSpin == 0f ? true : false;
+			p.orientToDirection = blowOffSpin == 0f;
 		}
 		// The projectile shares this list rather than a copy, so it ignores the same bodies.
 		p.NoHitObjects = noHitBodies;
@@ -158,7 +158,7 @@ public class Attachment : MonoBehaviour
 			noHitBodies.Add(projectile.gameObject);
 			Vector3 direction = new Vector3(_transform.localPosition.x, _transform.localPosition.y, 0f);
 			direction.Normalize();
-			Projectile newProjectile = BlowOff(direction, typeof(Projectile)) as Projectile;
+			Projectile newProjectile = BlowOff(direction, typeof(Projectile));
 			// Each part knocked loose raises the chain by one, e.g. a chain-2 pebble frees a
 			// chain-3 part.
 			newProjectile.chain = projectile.chain + 1;

@@ -80,13 +80,10 @@ public class CameraMover : MonoBehaviour {
 			}
 			
 			float dist = Vector2.Distance(startDragPosition, oneFinger.position);
-			float dist2 = Vector2.Distance(startDragPosition, oneFinger.position);
-			
-			float maxDist = Mathf.Max(dist, dist2);
 			
 			// Ignores swipes until the finger has moved more than 40 pixels, so taps do not
 			// scroll.
-			if(oneFinger.deltaPosition != Vector2.zero && maxDist > 40f)
+			if(oneFinger.deltaPosition != Vector2.zero && dist > 40f)
 			{
 				// Moving the finger up scrolls the camera down; dividing by 5.5 slows it, so 55
 				// pixels becomes 10 units.

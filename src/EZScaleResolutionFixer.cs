@@ -45,17 +45,9 @@ public class EZScaleResolutionFixer : MonoBehaviour
 			{	
 				return r;
 			}
-			if (Camera.main && Camera.main.pixelWidth >= r.minScreenHeight && Camera.main.pixelWidth < r.maxScreenHeight)
-			{	
-				return r;
-			}
 		}
 		foreach (ResolutionInterval r2 in _resolutions)
 		{
-			if (Camera.main && Camera.main.pixelHeight >= r2.minScreenHeight && Camera.main.pixelHeight < r2.maxScreenHeight)
-			{	
-				return r2;
-			}
 			if (Camera.main && Camera.main.pixelHeight >= r2.minScreenHeight && Camera.main.pixelHeight < r2.maxScreenHeight)
 			{	
 				return r2;

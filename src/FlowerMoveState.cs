@@ -60,7 +60,7 @@ public class FlowerMoveState : MonoBehaviour
 			// On a miss the flower keeps the path's height.
 			var layerMask = 1 << LayerMask.NameToLayer("GroundCollision");
 			RaycastHit hit;
-			if( Physics.Raycast( pos, Vector3.down, out hit, 100, (int)layerMask ) )
+			if( Physics.Raycast( pos, Vector3.down, out hit, 100, layerMask ) )
 			{
 				moveTransform.position = hit.point + Vector3.up * colliderSize;
 			}

@@ -131,9 +131,7 @@ public class Level : MonoBehaviour
 			// delegate stays unchanged.
 			onRoundDone += smoothFollow.OnRoundDone;
 			
-			FlowerManager flowerManager1 = GetComponent<FlowerManager>();
-			
-			return new FunParkRoundController(onRoundDone, flowerManager1, pebbles);
+			return new FunParkRoundController(onRoundDone, flowerManager, pebbles);
 			
 		}
 		

@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 public class LoadingLevel : MonoBehaviour 
 {
-	static Dictionary<string, int> dk;
-	
 	void Start()
 	{
 		StartCoroutine(wait());
@@ -25,7 +22,7 @@ public class LoadingLevel : MonoBehaviour
 	
 	void setup()
 	{
-		GameObject[] objs = (GameObject[])GameObject.FindGameObjectsWithTag("TMPLoad");
+		GameObject[] objs = GameObject.FindGameObjectsWithTag("TMPLoad");
 		
 		foreach(GameObject obj in objs)
 		{

@@ -7,22 +7,22 @@ public class LoadingScreenImage : MonoBehaviour
 		NORMAL,
 		DONATE
 	}
-	public LoadingScreenImage.LoadingIconType imageType;
+	public LoadingIconType imageType;
 
 	private void Awake()
 	{
 		// Exactly one of the pair stays visible. The DONATE image shows only when the flag is 1,
 		// the NORMAL one otherwise. A missing key reads as 0.
-		if (this.imageType == LoadingScreenImage.LoadingIconType.DONATE)
+		if (this.imageType == LoadingIconType.DONATE)
 		{
 			if (PlayerPrefs.GetInt("UNLOCKED_FREEMIUM_DONATE") != 1)
 			{
-				base.gameObject.renderer.enabled = false;
+				gameObject.renderer.enabled = false;
 			}
 		}
-		else if (this.imageType == LoadingScreenImage.LoadingIconType.NORMAL && PlayerPrefs.GetInt("UNLOCKED_FREEMIUM_DONATE") == 1)
+		else if (this.imageType == LoadingIconType.NORMAL && PlayerPrefs.GetInt("UNLOCKED_FREEMIUM_DONATE") == 1)
 		{
-			base.gameObject.renderer.enabled = false;
+			gameObject.renderer.enabled = false;
 		}
 	}
 }

@@ -71,8 +71,8 @@ public class Monster : BaseCharacter
 	
 	void OnKilled(Body body)
 	{	
-		AudioClip explodeSound = ListExtensions.GetRandom<AudioClip>(PrefabManager.Instance.monsterSounds.onExplode);
-		AudioClip deathSound = ListExtensions.GetRandom<AudioClip>(PrefabManager.Instance.monsterSounds.onDeath);
+		AudioClip explodeSound = PrefabManager.Instance.monsterSounds.onExplode.GetRandom();
+		AudioClip deathSound = PrefabManager.Instance.monsterSounds.onDeath.GetRandom();
 		if(explodeSound != null)
 			SoundEffectPlayer.Instance.PlayWithCooldown(0.100f, explodeSound, SoundEffectChannels.MonsterKilled);
 		if(deathSound != null)

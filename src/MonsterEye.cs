@@ -74,7 +74,7 @@ public class MonsterEye : MonoBehaviour
 		eyelid.renderer.enabled = true;
 		pupileSprite.SetCurFrame(0);
 		
-		Projectile pro = GetComponent<Projectile>() as Projectile;
+		Projectile pro = GetComponent<Projectile>();
 		if(pro != null) Destroy(pro);
 	}
 	

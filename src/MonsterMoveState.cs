@@ -84,7 +84,7 @@ public class MonsterMoveState : MonoBehaviour, IState
     private void changeMood() {
 
         // Even odds of a laugh or a talk; the same choice picks the eye and mouth animation.
-        bool isGood = UnityEngine.Random.Range(0, 2) == 1 ? true : false;
+        bool isGood = UnityEngine.Random.Range(0, 2) == 1;
 
         if (isGood) {
             SoundEffectPlayer.Instance.PlayWithCooldown(0.5f, laughSounds.GetRandom(), SoundEffectChannels.MonsterLaugh);

@@ -161,9 +161,8 @@ public class Pebble : MonoBehaviour {
             Quaternion.Euler(0f, 0f, Random.Range(0, 360))
         );
 
-        Transform trans = explosion.transform;
         // Pool objects may come back with another scale, so both are set to 0.7 each time.
-        explosion2.transform.localScale = trans.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+        explosion2.transform.localScale = explosion.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
 
         explosion.RunExplosion();
         explosion2.RunExplosion();
@@ -171,7 +170,7 @@ public class Pebble : MonoBehaviour {
         if (Camera.main != null) {
             CameraShake shake = Camera.main.GetComponent<CameraShake>();
             if (shake != null) {
-                Camera.main.GetComponent<CameraShake>().ShakePebbleCollision();
+                shake.ShakePebbleCollision();
             }
         }
 

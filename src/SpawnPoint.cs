@@ -75,8 +75,7 @@ public class SpawnPoint : MonoBehaviour
     }
     public List<Pebble> GetOrderedList()
     {
-        List<Pebble> list = ReOrder(spawns);
-        return list;
+        return ReOrder(spawns);
     }
     private List<Pebble> ReOrder(IEnumerable<Pebble> list)
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 using System;
 
 /// <summary>
@@ -26,13 +25,6 @@ public class Splash : MonoBehaviour
 		Application.targetFrameRate = 60;
         
     }
-
-    static private Dictionary<string, int> dl = null;
-    
-	/// <summary>
-	/// The dm.
-	/// </summary>
-    static private Dictionary<string, int> dm = null;
 
 	/// <summary>
 	/// Start this instance.
