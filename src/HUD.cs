@@ -21,7 +21,7 @@ public class HUD : MonoBehaviour
 		panelManager = GetComponent<UIPanelManager>();
 		ScoreManager.Instance.OnScoreChanged += ScoreChanged;
 		
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "0");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "0");
 	}
 	
 	// Use this for initialization
@@ -61,7 +61,7 @@ public class HUD : MonoBehaviour
 		MusicPlayer.Instance.Silence();
 		Time.timeScale = 0;
 		
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "1");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "1");
 	}
 	
 	public void OnContinue()
@@ -71,7 +71,7 @@ public class HUD : MonoBehaviour
 		MusicPlayer.Instance.SetVolume(1.0f);
         Time.timeScale = 1;
 		
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "0");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "0");
 	}
 	
 	public void OnNextLevel()
@@ -225,7 +225,7 @@ public class HUD : MonoBehaviour
 	public void Win(LevelState levelState, int oldScore)
 	{
 		
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "1");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "1");
 		MessageService.SetInGameButtonsEnabled(false);
 		MessageService.SetInGameSoundEnabled(false);
 		StartCoroutine(ShowWinScreen(levelState.Score, oldScore, levelState.gotTicket, levelState.TotalNumberOfMonstersKilled));
@@ -258,7 +258,7 @@ public class HUD : MonoBehaviour
 	public void FlowerparkWin(int score, int oldHigscore)
 	{
 		
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "1");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "1");
 		MessageService.SetInGameButtonsEnabled(false);
 		MessageService.SetInGameSoundEnabled(false);
 		StartCoroutine(ShowWinScreen(score, oldHigscore, false, 0));

@@ -32,7 +32,7 @@ public class LevelMenu : MonoBehaviour {
 
         // The ten slots form rows of 3, 4 and 3 from top left to bottom right, scaled by 1.85.
         // Example: slot 3 ends up at x = -0.75 × 1.85 = -1.3875.
-        posList = new Vector3[10];
+        posList = new Vector3[numPerPage];
 
         /*VectorList from Top Left to Bottom Right*/
         posList[0] = new Vector3(-0.5f, 0.45f, 0);

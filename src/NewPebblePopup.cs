@@ -70,7 +70,7 @@ public class NewPebblePopup : MonoBehaviour
 		activated = true;
 		
 		MessageService.SetInGameButtonsEnabled(false);
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "1");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "1");
 	}
 	
 	private void Update()
@@ -92,7 +92,7 @@ public class NewPebblePopup : MonoBehaviour
 		
 		yield return new WaitForSeconds(.2f);
 		
-		PersistantGameData.Instance.SetValue("INGAME_PAUSE", "0");
+		PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "0");
 		
 		MessageService.SetInGameButtonsEnabled(true);
 		

@@ -147,7 +147,7 @@ public class PebbleWaitingToAttackState : MonoBehaviour, IState {
 	public void OnButtonPressed()
 	{
 		// Taps are ignored while the game is paused.
-		if(PersistantGameData.Instance.IsValueSet("INGAME_PAUSE", "1"))
+		if(PersistantGameData.Instance.IsValueSet(PersistantGameData.INGAME_PAUSE, "1"))
 		{
 			return;
 		}

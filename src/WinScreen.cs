@@ -165,13 +165,13 @@ public class WinScreen : MonoBehaviour
 				AudioSource.PlayClipAtPoint(medalSound, Vector3.zero, 1);
 				// A full clear outside the flower park adds a 20000 bonus, and the score tally
 				// starts from that value.
-				scoreText.Text = ValueFormatter.formatScore(20000);
+				scoreText.Text = ValueFormatter.formatScore((int)ScoreManager.PointType.MedalOfHonor);
 				iTween.ScaleFrom(scoreText.gameObject, scoreText.gameObject.transform.localScale * 2, 1.5f);
 			}
 		}
 		
 		
-		StartCoroutine(ScoreTicking( isAll && !flowerPark ? 20000 : 0, this.newScore, this.isNewHighscore  ));
+		StartCoroutine(ScoreTicking( isAll && !flowerPark ? (int)ScoreManager.PointType.MedalOfHonor : 0, this.newScore, this.isNewHighscore  ));
 	}
 	
 	private IEnumerator ScoreTicking(int startScore, int goalScore,bool isHighscore )

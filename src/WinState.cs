@@ -54,12 +54,12 @@ public class WinState : MonoBehaviour, IState
 		
 		// The saved score adds 5000 for each remaining pebble straight away, matching what the
 		// delayed popups later add to ScoreManager.
-		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * 5000;
+		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * (int)ScoreManager.PointType.PebbleLeft;
 		int oldScore = GameSave.Instance.SelectedLevel.Score;
-		// Killing every enemy adds 20000, the MedalOfHonor value.
+		// Killing every enemy adds the MedalOfHonor value.
 		bool allKilled = monsterHandler.levelState.TotalNumberOfMonstersKilled >= GameSave.Instance.SelectedLevel.NumberOfEnemies;
 		if (allKilled)
-			monsterHandler.levelState.Score += 20000;
+			monsterHandler.levelState.Score += (int)ScoreManager.PointType.MedalOfHonor;
 
 		// save score (incase of crash/etc)
 		if (GameSave.Instance.SelectedWorld != null)
