@@ -77,9 +77,9 @@ public class Attacker : MonoBehaviour
 			projectiles[i].rigidbody.velocity = Vector3.zero;
 			projectiles[i].transform.position = position;
 			float s = Random.Range(minSpread, maxSpread);
-			// The spread angle is in degrees and 0.0174532925 converts it to radians. For example,
+			// The spread angle is in degrees and Mathf.Deg2Rad converts it to radians. For example,
 			// 90 gives the direction (0,1,0).
-			Vector3 normVect = new Vector3(Mathf.Cos(s * 0.0174532925f), Mathf.Sin(s * 0.0174532925f), 0);
+			Vector3 normVect = new Vector3(Mathf.Cos(s * Mathf.Deg2Rad), Mathf.Sin(s * Mathf.Deg2Rad), 0);
 			normVect.Normalize();
 			
 			normVect *= Random.Range(minHeight, maxHeight) * powerModifier;

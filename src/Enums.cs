@@ -26,9 +26,6 @@ public enum AttachmentType
 	Crown
 }
 
-/// <summary>
-/// No value is named by the game's code.
-/// </summary>
 public enum MonsterAttachmentType
 {
 }
